@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class CollisionTest : MonoBehaviour
+{
+	public Transform hitPoint;
+
+	private void OnCollisionEnter(Collision collision)
+	{
+		global::UnityEngine.Debug.Log("collision : " + collision.gameObject.name);
+		// This assumes the collision has at least one contact point.
+		this.hitPoint.position = collision.contacts[0].point;
+		global::UnityEngine.Debug.Log("ang : " + Vector3.Angle(Vector3.forward, collision.contacts[0].normal));
+	}
+}
