@@ -182,7 +182,7 @@ public class EliminatedControl : DCAnimSimpleObject
 		}
 		else
 		{
-			int cp = (int)DCObjectType.switchMenu;
+			int cp = (int)DCObjectType.switchDlg;
 			Dictionary<string,string> table = new Dictionary<string,string>();
 			table.Add("id","eli");
 			table.Add("message",Localization.Get("switchMsg3"));

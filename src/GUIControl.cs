@@ -28,7 +28,7 @@ public class RoundInfoControl : DCAnimSimpleObject {
         isNextButtonPress = false;
         GameControl.Instance.userData.OnSpeedLoaderChange += updateSpeedloaderButton;
 
-        DCObjectType cmt = DCObjectType.creditPointer;
+        DCObjectType cmt = DCObjectType.credit;
         Hashtable ht = new Hashtable();
         ht.Add("pos", creditPointObject.transform.position);
         UIMenuControl.appendMenu(cmt, ht);
@@ -213,7 +213,7 @@ public class SeasonResultControl : DCAnimSimpleObject {
                 break;
         }
 
-        DCObjectType cmt = DCObjectType.creditPointer;
+        DCObjectType cmt = DCObjectType.credit;
         Hashtable ht = new Hashtable();
         ht.Add("pos", creditPointObject.transform.position);
         ht.Add("shopBtn", "no");
@@ -394,7 +394,7 @@ public class SelectTournamentControl : DCAnimSimpleObject {
 
     public void buttonAct_t2() {
         if (GameControl.Instance.userData.getCheckpointData(1).isLocked) {
-            DCObjectProvider.Instance.startupObject(DCObjectType.info, new Dictionary<string, string>() { { "message", Localization.Get("prevUnlock1") }, { "info", "yes" } });
+            DCObjectProvider.Instance.startupObject(DCObjectType.switchDlg, new Dictionary<string, string>() { { "message", Localization.Get("prevUnlock1") }, { "info", "yes" } });
             return;
         }
         if (isNextButtonPress) return;
@@ -407,7 +407,7 @@ public class SelectTournamentControl : DCAnimSimpleObject {
 
     public void buttonAct_t3() {
         if(GameControl.Instance.userData.getCheckpointData(2).isLocked) {
-            DCObjectProvider.Instance.startupObject(DCObjectType.info, new Dictionary<string, string>() { { "message", Localization.Get("prevUnlock2") }, { "info", "yes" } });
+            DCObjectProvider.Instance.startupObject(DCObjectType.switchDlg, new Dictionary<string, string>() { { "message", Localization.Get("prevUnlock2") }, { "info", "yes" } });
             return;
         }
         if (isNextButtonPress) return;
@@ -420,7 +420,7 @@ public class SelectTournamentControl : DCAnimSimpleObject {
 
     public void buttonAct_t4() {
         if (GameControl.Instance.userData.getCheckpointData(3).isLocked) {
-            DCObjectProvider.Instance.startupObject(DCObjectType.info, new Dictionary<string, string>() { { "message", Localization.Get("prevUnlock3") }, { "info", "yes" } });
+            DCObjectProvider.Instance.startupObject(DCObjectType.switchDlg, new Dictionary<string, string>() { { "message", Localization.Get("prevUnlock3") }, { "info", "yes" } });
             return;
         }
         if (isNextButtonPress) return;

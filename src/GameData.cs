@@ -38,7 +38,7 @@ public class GameData {
 
 	public int BulletNum {
 		get {
-			return 8;
+			return DCUtility.decryptInt(bulletNum);
 		}
 		set {
 			int oldBulletNum = bulletNum;

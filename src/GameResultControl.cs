@@ -448,7 +448,7 @@ public class GameResultControl : DCAnimSimpleObject
 	/// </summary>
 	public void buttonAct_exit()
 	{
-		int cp = (int)DCObjectType.switchMenu;
+		int cp = (int)DCObjectType.switchDlg;
 		Dictionary<string,string> table = new Dictionary<string,string>();
 		table.Add("id","exit");
 		table.Add("message",Localization.Get("switchMsg5"));

@@ -29,7 +29,7 @@ public class OptionControl : DCAnimSimpleObject {
 	{
 		// Sensitivity is stored from -1 to 1 and the slider runs 0 to 1, e.g. 0.2 maps to 0.6.
 		sensitiveSlider.value = (ud.controlSensitive + 1.0f) / 2;
-		controlLabel.text = string.Format("{0} : {1}", Localization.Get("control"), (ud.controlType == DCControlType.normalControl) ? Localization.Get("dragScreen") : Localization.Get("tilt"));
+		controlLabel.text = string.Format("{0} : {1}", Localization.Get("control"), (ud.controlType == DCControlType.screenControl) ? Localization.Get("dragScreen") : Localization.Get("tilt"));
 		languageLabel.text = string.Format("{0} : {1}", Localization.Get("language"), ud.LanguageName);
 		soundLabel.text = string.Format("{0} : {1}", Localization.Get("sound"), (ud.enableSound) ? Localization.Get("on") : Localization.Get("off"));
 		musicLabel.text = string.Format("{0} : {1}", Localization.Get("bgm"), (ud.enableMusic) ? Localization.Get("on") : Localization.Get("off"));
@@ -87,11 +87,11 @@ public class OptionControl : DCAnimSimpleObject {
 	
 	public void buttonAct_control()
 	{
-		if(ud.controlType == DCControlType.normalControl)
+		if(ud.controlType == DCControlType.screenControl)
 		{
 			ud.controlType = DCControlType.accelControl;
 		}else{
-			ud.controlType = DCControlType.normalControl;
+			ud.controlType = DCControlType.screenControl;
 		}
 		updateOptionData();
 	}

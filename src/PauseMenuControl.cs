@@ -26,7 +26,7 @@ public class PauseMenuControl : DCAnimSimpleObject {
 	public void buttonAct_exitGame()
 	{
 		// The confirm window replies through message with id "exitGame".
-		DCObjectProvider.Instance.startupObjectToChild(DCObjectType.confirmationWindow, 
+		DCObjectProvider.Instance.startupObjectToChild(DCObjectType.switchDlg, 
                                                        new Dictionary<string, string>{
                                                              {"id"	  , "exitGame"},
 															 {"message", Localization.Get("switchMsg1")},

@@ -21,7 +21,7 @@ public class ReviveMenuControl : DCAnimSimpleObject {
 		this.tournamentID = (int)arg;
 		this.updateData();
 
-		int menuID = (int)DCObjectType.menuAnchorTopCenter;
+		int menuID = (int)DCObjectType.credit;
 		Hashtable param = new Hashtable();
 		param.Add("pos", this.pointCredit.transform.position);
 		UIMenuControl.appendMenu((DCObjectType)menuID, param);
@@ -83,7 +83,7 @@ public class ReviveMenuControl : DCAnimSimpleObject {
 		// missing currency.
 		if(GameControl.Instance.userData.isExistCredit(restartCost))
 		{
-			DCObjectProvider.Instance.startupObjectToChild(DCObjectType.confirmationWindow, 
+			DCObjectProvider.Instance.startupObjectToChild(DCObjectType.switchDlg, 
 			                                               new Dictionary<string, string>{
 				{"id"	  , "rs"+n},
 				{"message", string.Format(Localization.Get("restartSeasonMsg"), restartCost.magnitude, Mathf.FloorToInt(score * restartCost.magnitude / 100))},
@@ -92,14 +92,14 @@ public class ReviveMenuControl : DCAnimSimpleObject {
 		}else{
 			if(restartCost.costType == DCCostType.bucks)
 			{
-				DCObjectProvider.Instance.startupObjectToChild(DCObjectType.confirmationWindow, 
+				DCObjectProvider.Instance.startupObjectToChild(DCObjectType.switchDlg, 
 				                                               new Dictionary<string, string>{
 					{"id"	  , "bs"},
 					{"message", Localization.Get("switchMsg2")},
 				}, 
 				                                               this);
 			}else{
-				DCObjectProvider.Instance.startupObjectToChild(DCObjectType.confirmationWindow, 
+				DCObjectProvider.Instance.startupObjectToChild(DCObjectType.switchDlg, 
 				                                               new Dictionary<string, string>{
 					{"id"	  , "cn"},
 					{"message", Localization.Get("switchMsg3")},

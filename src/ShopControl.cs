@@ -58,7 +58,7 @@ public class ShopControl : DCAnimSimpleObject {
 		AppControl.Instance.stateFlag = "shop";
 		base.startup();
  		
-		DCObjectType objType = DCObjectType.uiPanel;
+		DCObjectType objType = DCObjectType.credit;
 		Hashtable hashtable = new Hashtable();
 		hashtable.Add("pos", creditPos.transform.position);
 		UIMenuControl.appendMenu(objType, hashtable);
@@ -89,7 +89,7 @@ public class ShopControl : DCAnimSimpleObject {
 		AppControl.Instance.stateFlag = "shop";
 		base.startupForced();
  		
-		DCObjectType objType = DCObjectType.uiPanel;
+		DCObjectType objType = DCObjectType.credit;
 		Hashtable hashtable = new Hashtable();
 		hashtable.Add("pos", creditPos.transform.position);
 		UIMenuControl.appendMenu(objType, hashtable);
@@ -195,7 +195,7 @@ public class ShopControl : DCAnimSimpleObject {
 	public void itemUpgrade(string id, string typeStr) {
 		// Upgrades need the gun to be owned; otherwise the player is only told to buy it.
 		if (!GameControl.Instance.userData.isPurchasedItem(id)) {
-			DCObjectProvider.Instance.startupObject(DCObjectType.okDlg, new Dictionary<string, string>(){{"message", Localization.Get("buyGun")}, {"info", "yes"}});
+			DCObjectProvider.Instance.startupObject(DCObjectType.switchDlg, new Dictionary<string, string>(){{"message", Localization.Get("buyGun")}, {"info", "yes"}});
 			return;
 		}
 		

@@ -238,7 +238,7 @@ public class TargetGenEntity
 			this.endProcess();
 			return;
 		}
-		if (this.endType == TargetEndType.timeAmount && this.currentTimer > this.duration)
+		if (this.endType == TargetEndType.duration && this.currentTimer > this.duration)
 		{
 			this.endProcess();
 			return;

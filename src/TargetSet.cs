@@ -131,7 +131,7 @@ public class TargetGen {
         isAlive = true;
         
         for ( int i = 0; i < genPair.Length; ++i ) {
-        	if ( genPair[i].startType == StartType.SinceInit ) {
+        	if ( genPair[i].startType == StartType.SinceFromStart ) {
         		genPair[i].RealStartTime  = genPair[i].startTime;
         	}
         	else {

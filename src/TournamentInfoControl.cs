@@ -174,11 +174,11 @@ public class TournamentInfoControl : DCAnimSimpleObject {
 			DCObjectProvider.Instance.startupObject(DCObjectType.seasonRetryDlg);
 		}else{
 			if(GameControl.Instance.getSeasonRetryCost(GameControl.Instance.tournamentType).costType==DCCostType.bucks){
-				DCObjectProvider.Instance.startupObjectToChild(DCObjectType.switchDialog
+				DCObjectProvider.Instance.startupObjectToChild(DCObjectType.switchDlg
 					,new System.Collections.Generic.Dictionary<string, string>(){{"id","bs"},{"message",Localization.Get("switchMsg2")}}
 					,this);
 			}else{
-				DCObjectProvider.Instance.startupObjectToChild(DCObjectType.switchDialog
+				DCObjectProvider.Instance.startupObjectToChild(DCObjectType.switchDlg
 					,new System.Collections.Generic.Dictionary<string, string>(){{"id","cs"},{"message",Localization.Get("switchMsg3")}}
 					,this);
 			}
