@@ -11,8 +11,11 @@ public class DCLayer
 		get { return layers[layers.Count - 1]; }
 	}
 
+	/// <summary>
+	/// The layers pushed on the base layer.
+	/// </summary>
 	public int layerSize {
-		get { return layers.Count; }
+		get { return layers.Count - 1; }
 	}
 
 	public void addObjectType(DCObjectType type)

@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
+using DCUI;
 
 /// <summary>
 /// Title screen. It shows the equipped gun and the rank, and routes the menu buttons.
@@ -23,6 +24,11 @@ public class TitleMenuControl : DCAnimSimpleObject
 		UIMenuControl.appendMenu((DCObjectType)MenuID, initArgs);
 
 		gunUpdate();
+
+		// The rank label is filled when the rookie board's scores arrive.
+		GPGManager.loadScoresSucceededEvent -= loadScoresSucceededEvent;
+		GPGManager.loadScoresSucceededEvent += loadScoresSucceededEvent;
+		PlayGameServices.loadScoresForLeaderboard(DCConst.leaderboardID[0], GPGLeaderboardTimeScope.AllTime, false, false);
 	}
 	
 	public override void quit ()

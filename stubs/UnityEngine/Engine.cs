@@ -32,7 +32,7 @@ namespace UnityEngine
 
         public static void RegisterLevel(string name, Action build) => levels[name] = build;
 
-        // Runs an action at the start of the next frame.
+        // Runs an action in the next frame, after its Start calls.
         public static void Later(Action a) => later.Add(a);
 
         // Destroys the scene (not DontDestroyOnLoad roots), builds the level, then wakes it.
@@ -50,7 +50,7 @@ namespace UnityEngine
                 if (!s.awoken && !s.destroyed && s.gameObject.activeInHierarchy) Awake(s);
         }
 
-        // One frame: later actions, Start, Update, FixedUpdate, coroutines, destroys, then time advances.
+        // One frame: Start, later actions, Update, FixedUpdate, coroutines, destroys, then time advances.
         public static void Frame()
         {
             frameNo++;
@@ -60,13 +60,13 @@ namespace UnityEngine
                 MonoBehaviour[] snap = scripts.ToArray();
                 Action[] acts = later.ToArray();
                 later.Clear();
-                foreach (Action a in acts) a();
                 foreach (MonoBehaviour s in snap)
                     if (Runs(s) && !s.started && s.awoken)
                     {
                         s.started = true;
                         Call(s, "Start");
                     }
+                foreach (Action a in acts) a();
                 foreach (MonoBehaviour s in snap)
                     if (Runs(s) && s.started) Call(s, "Update");
                 foreach (MonoBehaviour s in snap)
