@@ -26,7 +26,7 @@ public static class GameSetup
 	static UpgradeCost[] upgradeSteps(int firstCost)
 	{
 		return Enumerable.Range(0, 11).Select(i => i < 10
-			? upgrade(DCCostType.coin, firstCost * (i + 1), 1f + 0.1f * i)
+			? upgrade(DCCostType.coin, firstCost * (i + 1), (10 + i) / 10f)
 			: upgrade(DCCostType.none, 0, 2f)).ToArray();
 	}
 
@@ -65,10 +65,10 @@ public static class GameSetup
 
 		gc.retrySeasonCost = new[] { cost(DCCostType.coin, 1000), cost(DCCostType.coin, 2000), cost(DCCostType.bucks, 20) };
 		gc.retryRoundCost = new[] { 200, 300, 400, 500, 600 }.Select(c => cost(DCCostType.coin, c)).ToArray();
-		// Season restart: the share of the score kept, for a cost.
+		// Season restart: the share of the score kept (percent), for a cost.
 		gc.seasonRestartCost = new[] {
-			upgrade(DCCostType.coin, 0, 0f), upgrade(DCCostType.coin, 2000, 0.3f),
-			upgrade(DCCostType.bucks, 20, 0.5f), upgrade(DCCostType.bucks, 50, 0.8f),
+			upgrade(DCCostType.coin, 0, 0f), upgrade(DCCostType.coin, 2000, 30f),
+			upgrade(DCCostType.bucks, 20, 50f), upgrade(DCCostType.bucks, 50, 80f),
 		};
 
 		int[] participants = { 40, 30, 20, 10, 5 };

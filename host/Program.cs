@@ -74,7 +74,11 @@ public static class Program
 				hit(w);
 				break;
 			case "wait":
-				frames(Mathf.RoundToInt(float.Parse(w[1]) / Engine.frameStep));
+				// Frames take real time while a download runs, as on a device; else they run at once.
+				for (int i = Mathf.RoundToInt(float.Parse(w[1]) / Engine.frameStep); i > 0 && !Engine.quitRequested; --i) {
+					if (WWW.inFlight) System.Threading.Thread.Sleep((int)(Engine.frameStep * 1000));
+					Engine.Frame();
+				}
 				return true;
 			case "show":
 				return true;
@@ -157,7 +161,7 @@ public static class Program
 			DCObjectProvider.Instance.objectList.Where(o => o != null && o.isStarted && o.gameObject.activeInHierarchy).ToArray();
 		foreach (DCObject o in shown) {
 			var texts = o.GetComponentsInChildren<UIWidget>()
-				.Where(w => owner(w.transform, shown) == o)
+				.Where(w => w.enabled && owner(w.transform, shown) == o)
 				.Select(w => w is UILabel ? ((UILabel)w).text : w is UISprite ? ((UISprite)w).spriteName : "")
 				.Where(t => !string.IsNullOrEmpty(t))
 				.Select(t => markup.Replace(t, "").Replace("\n", " "));

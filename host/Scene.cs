@@ -94,6 +94,9 @@ public static partial class Scene
 
 		SwitchDlgControl dlg = dc<SwitchDlgControl>(DCObjectType.switchDlg);
 		dlg.buttonTab = objs(dlg, "buttons", 2);
+		dlg.noLabel = add<UILabel>("no", dlg.buttonTab[0].transform);
+		dlg.yesLabel = add<UILabel>("yes", dlg.buttonTab[0].transform);
+		label(dlg.buttonTab[1], "OK");
 	}
 
 	static partial void tournamentObjects();

@@ -108,7 +108,7 @@ public class EliminatedControl : DCAnimSimpleObject
 		// Rounds are stored from 0 and shown from 1.
 		roundNumLabel.text = string.Format("ROUND {0}",roundNum + 1);
 		roundNumOnlyLabel.text = (roundNum + 1).ToString();
-		roundsRankLabel.text = string.Format("Sore : [ffdd55]{0}[-] / Rank : [ffdd55]{1}[-]",ud.LastScore,rank);
+		roundsRankLabel.text = string.Format("Score : [ffdd55]{0}[-] / Rank : [ffdd55]{1}[-]",ud.LastScore,rank);
 		costLabel.text = dcc.getCostString();
 		gunNameLabel.text = Localization.Get(GameControl.Instance.getItemData(GameControl.Instance.userData.getGroupedEquipedItem("GN")).itemName);
 

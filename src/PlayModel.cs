@@ -76,6 +76,7 @@ public class PlayModel : DCAnimSimpleObject {
 		gd = gc.gameData;
 		ud = gc.userData;
 		ballCountCheckReservation = 0;
+		gd.Life = 1;
 		playState = PlayState.play;
 		OnGameStart();
 

@@ -267,6 +267,8 @@ public class ShopControl : DCAnimSimpleObject {
 	
 	public void itemEquip(string groupID, string id) {
 		GameControl.Instance.userData.equipItem(groupID, id);
+		// The other gun slots drop their equipped mark.
+		updateItemTable();
 	}
 	
 	

@@ -251,10 +251,15 @@ namespace UnityEngine
         private static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(5) };
         private volatile bool done;
         private string body, failure;
+        private static int running;
+
+        // Whether any download is still running (the host's wait gives it real time).
+        public static bool inFlight => running > 0;
 
         public WWW(string url)
         {
             this.url = url;
+            System.Threading.Interlocked.Increment(ref running);
             Task.Run(async () =>
             {
                 try
@@ -264,7 +269,7 @@ namespace UnityEngine
                     else failure = (int)r.StatusCode + " " + r.ReasonPhrase;
                 }
                 catch (Exception e) { failure = e.Message; }
-                finally { done = true; }
+                finally { done = true; System.Threading.Interlocked.Decrement(ref running); }
             });
         }
 
