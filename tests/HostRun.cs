@@ -1,5 +1,6 @@
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using Xunit;
 
 // The game keeps static state, so no two tests run at once.
@@ -36,6 +37,14 @@ public static class HostRun
 			p.WaitForExit();
 			return output;
 		}
+	}
+
+	/// <summary>
+	/// The screen printed after each command: [0] follows the first command.
+	/// </summary>
+	public static string[] screens(string output)
+	{
+		return output.Split("\n> ").Skip(1).ToArray();
 	}
 
 	/// <summary>

@@ -13,15 +13,6 @@ public class PlayJobsTests
 		+ "tap tournamentInfo buttonAct_next\ntap roundInfo buttonAct_start\n";
 	const string shot = "press true\npress false\n";
 
-	/// <summary>
-	/// The screens after each command, keyed by their place in the script (the screen after the
-	/// k-th command is [k]).
-	/// </summary>
-	static string[] screens(string output)
-	{
-		return output.Split("\n> ").Skip(1).ToArray();
-	}
-
 	static string line(string screen, string prefix)
 	{
 		return screen.Split('\n').FirstOrDefault(l => l.StartsWith(prefix)) ?? "";
@@ -44,7 +35,7 @@ public class PlayJobsTests
 			+ shot + "hit bottle 0 bullseye\nhit wall\nwait 46\n");
 		Assert.True(output.IndexOf("sound: ready") < output.IndexOf("nextStep <- stagePlay"));
 		Assert.True(output.IndexOf("nextStep <- stagePlay") < output.IndexOf("sound: go"));
-		string[] s = screens(output);
+		string[] s = HostRun.screens(output);
 		Assert.Equal(6, bullets(s[4]));
 		Assert.Equal(5, bullets(s[7]));
 		Assert.Contains("doubleMessage: DOUBLE", s[10]);
@@ -63,7 +54,7 @@ public class PlayJobsTests
 	public void emptyJacketReloadsFastWithASpeedLoaderElseOverTheGunTime()
 	{
 		string six = string.Concat(Enumerable.Repeat(shot, 6));
-		string[] s = screens(HostRun.run(rookie + six + "wait 0.6\n" + six + "wait 1\nwait 2.2\n"));
+		string[] s = HostRun.screens(HostRun.run(rookie + six + "wait 0.6\n" + six + "wait 1\nwait 2.2\n"));
 		Assert.EndsWith("| 1", line(s[4], "mainUI:"));
 		Assert.Equal("bulletUI: RELOAD", line(s[16], "bulletUI:"));
 		Assert.EndsWith("| 0", line(s[16], "mainUI:"));
@@ -77,7 +68,7 @@ public class PlayJobsTests
 	[Fact]
 	public void itemsBoostScoreBreakAllPrimaryTargetsAndAddASpeedLoader()
 	{
-		string[] s = screens(HostRun.run(practice + "wait 4.5\n" + shot + "hit item_x2\nhit bottle\nhit wall\nwait 3\n"
+		string[] s = HostRun.screens(HostRun.run(practice + "wait 4.5\n" + shot + "hit item_x2\nhit bottle\nhit wall\nwait 3\n"
 			+ shot + "hit item_genarade\nhit wall\nwait 3\n" + shot + "hit item_speedLoader\nwait 6\n"));
 		Assert.Contains("boost2x: x2", s[7]);
 		Assert.Contains("messageBoost2x: SCORE x2", s[7]);
@@ -95,7 +86,7 @@ public class PlayJobsTests
 	[Fact]
 	public void attackingTargetsDrainLifeUntilTheRoundEnds()
 	{
-		string[] s = screens(HostRun.run(rookie + "wait 10\nwait 20\n"));
+		string[] s = HostRun.screens(HostRun.run(rookie + "wait 10\nwait 20\n"));
 		Assert.Contains("cube:", s[5]);
 		Assert.Contains("mainUI:", s[5]);
 		Assert.Contains("lose 0", s[6]);
@@ -106,7 +97,7 @@ public class PlayJobsTests
 	[Fact]
 	public void pauseStopsTimeResumesAndExitsToEliminated()
 	{
-		string[] s = screens(HostRun.run(rookie + "wait 1\ntap mainUI buttonAct_pauseMenu\nwait 2\ntap pauseMenu buttonAct_resume\nwait 1\n"
+		string[] s = HostRun.screens(HostRun.run(rookie + "wait 1\ntap mainUI buttonAct_pauseMenu\nwait 2\ntap pauseMenu buttonAct_resume\nwait 1\n"
 			+ "tap mainUI buttonAct_pauseMenu\ntap pauseMenu buttonAct_exitGame\ntap switchDlg buttonAct_yes\n"));
 		Assert.Contains("pauseMenu: PAUSE", s[6]);
 		Assert.Equal(timer(s[6]), timer(s[7]));

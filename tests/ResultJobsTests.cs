@@ -25,14 +25,6 @@ public class ResultJobsTests
 		return "tap roundInfo buttonAct_start\n" + grenade + "wait 46\n" + tap;
 	}
 
-	/// <summary>
-	/// The screens after each command: [k] is the screen after the k-th command.
-	/// </summary>
-	static string[] screens(string output)
-	{
-		return output.Split("\n> ").Skip(1).ToArray();
-	}
-
 	static string line(string screen, string prefix)
 	{
 		return screen.Split('\n').FirstOrDefault(l => l.StartsWith(prefix)) ?? "";
@@ -42,7 +34,7 @@ public class ResultJobsTests
 	public void instantResultCountsDownAndIgnoresTapsUntilTheCountEnds()
 	{
 		// The practice timer runs out about 36.6 s after the grenade: the first tap comes mid-count.
-		string[] s = screens(HostRun.run(practice + grenade + "wait 36.9\n" + tap + "wait 1\n" + tap));
+		string[] s = HostRun.screens(HostRun.run(practice + grenade + "wait 36.9\n" + tap + "wait 1\n" + tap));
 		Match counting = Regex.Match(s[10], @"instantRoundResult: PRACTICE CLEAR \| (\d+)\w\w/40");
 		Assert.True(counting.Success, s[10]);
 		Assert.InRange(int.Parse(counting.Groups[1].Value), 2, 39);
@@ -56,7 +48,7 @@ public class ResultJobsTests
 	{
 		string data = HostRun.newDataDir();
 		string next = "tap gameResult buttonAct_recordNext\n", prev = "tap gameResult buttonAct_recordPrev\n";
-		string[] s = screens(HostRun.run(start + toRookie + passedRound() + prev + next + next + next + next + prev
+		string[] s = HostRun.screens(HostRun.run(start + toRookie + passedRound() + prev + next + next + next + next + prev
 			+ "tap gameResult buttonAct_next\n" + passedRound() + "tap gameResult buttonAct_exit\ntap switchDlg buttonAct_yes\n", data));
 		Assert.Contains("instantRoundResult: PASS | 1st/40", s[10]);
 		Assert.Contains("credit: 20 | 3600", s[11]);
@@ -85,7 +77,7 @@ public class ResultJobsTests
 	{
 		// Keeping 30% of the score costs 2000 coins: 1000 are left; a retry and two speed loaders leave 600.
 		string upgrade = "tap shop/guns/gunSlot0 buttonAct_upgradeBulletPower\ntap upgradeConfirmDlg buttonAct_upgrade\n";
-		string[] s = screens(HostRun.run(start + "tap selectTournament button_restart0\ntap reviveMenu buttonAct_r2\ntap switchDlg buttonAct_yes\n"
+		string[] s = HostRun.screens(HostRun.run(start + "tap selectTournament button_restart0\ntap reviveMenu buttonAct_r2\ntap switchDlg buttonAct_yes\n"
 			+ toRookie + failedRound + "tap eliminated buttonAct_retry\ntap roundInfo buttonAct_buySpeedLoader\ntap roundInfo buttonAct_buySpeedLoader\n"
 			+ failedRound + "tap eliminated buttonAct_gunReplace\n" + upgrade + upgrade + "tap shop buttonAct_close\n"
 			+ "tap eliminated buttonAct_retry\ntap switchDlg buttonAct_yes\ntap shop buttonAct_close\ntap eliminated buttonAct_title\n"));
@@ -111,7 +103,7 @@ public class ResultJobsTests
 	{
 		string season = start + toRookie + string.Concat(Enumerable.Repeat(passedRound() + "tap gameResult buttonAct_next\n", 5));
 		string fireworks = string.Concat(Enumerable.Repeat("wait 0.0333\n", 30));
-		string[] s = screens(HostRun.run(season + fireworks + "tap seasonResult buttonAct_next\n"));
+		string[] s = HostRun.screens(HostRun.run(season + fireworks + "tap seasonResult buttonAct_next\n"));
 		Assert.Contains("| PASS | player-record | Round 5", s[47]);
 		Assert.Contains("credit: 20 | 6000", s[47]);
 		Assert.Contains("seasonResult: GOLD TROPHY | RANK # 1 | Tournament Rank 1st | (b)30   (c)2500", s[48]);
@@ -120,7 +112,7 @@ public class ResultJobsTests
 		Assert.Contains("tournamentIntro: 2 | mark-rookie | Rookie Tournament", s[79]);
 
 		// Exit → title; the gold medal is counted and the senior tournament is open.
-		s = screens(HostRun.run(season + "tap seasonResult buttonAct_exit\ntap reviewReward buttonAct_cancel\ntap titleMenu buttonAct_gameStat\n"
+		s = HostRun.screens(HostRun.run(season + "tap seasonResult buttonAct_exit\ntap reviewReward buttonAct_cancel\ntap titleMenu buttonAct_gameStat\n"
 			+ "tap gameStat buttonAct_back\n" + start + "tap selectTournament buttonAct_t2\n"));
 		Assert.Contains("titleMenu:", s[49]);
 		Assert.Contains("gameStat: Season : 2 / 100 | Total Score : 76150 | 1st : 1  2nd : 0  3rd : 0 | Season : 1 / 100", s[51]);
@@ -131,7 +123,7 @@ public class ResultJobsTests
 	[Fact]
 	public void practiceResultShowsRankAndScoreThenExitsToSelect()
 	{
-		string[] s = screens(HostRun.run(practice + "wait 2.5\npress true\npress false\nhit bottle 0\nhit bottle 1\nhit wall\nwait 46\n"
+		string[] s = HostRun.screens(HostRun.run(practice + "wait 2.5\npress true\npress false\nhit bottle 0\nhit bottle 1\nhit wall\nwait 46\n"
 			+ tap + "tap practiceResult buttonAct_exitGame\n"));
 		Assert.Contains("practiceResult: 40th | 20", s[11]);
 		Assert.Contains("selectTournament:", s[12]);

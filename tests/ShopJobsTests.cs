@@ -13,38 +13,32 @@ public class ShopJobsTests
 {
 	const string pouch = "tap shop/cash/cashSlot0 buttonAct_buy\ntap shopConfirmDlg buttonAct_buy\n";
 
-	// The screen after each command: [0] is the title at launch, [n] follows the n-th command.
-	static string[] screens(string output)
-	{
-		return output.Split("\n> ");
-	}
-
 	[Fact]
 	public void browseTabsAndWrappingPages()
 	{
-		string[] s = screens(HostRun.run("tap titleMenu buttonAct_Shop\ntap shop buttonAct_nextItem\ntap shop buttonAct_nextItem\n"
+		string[] s = HostRun.screens(HostRun.run("tap titleMenu buttonAct_Shop\ntap shop buttonAct_nextItem\ntap shop buttonAct_nextItem\n"
 			+ "tap shop buttonAct_prevItem\ntap shop tabAct_gun\ntap shop buttonAct_prevItem\ntap credit buttonAct_coinBuy\ntap shop buttonAct_close\n"));
-		Assert.Contains("credit: 20 | 3000\nshop: Get Bucks | Bucks Pouch | $0.99 | A small pack of bucks. | Bucks Bag | $2.99", s[1]);
-		Assert.Contains("shop: Get Bucks | Bucks Vault | $9.99 | The biggest pack of bucks.\n", s[2]);
-		Assert.Contains("shop: Get Bucks | Bucks Pouch", s[3]);
-		Assert.Contains("shop: Get Bucks | Bucks Bag", s[4]);
-		Assert.Contains("shop: Starter Revolver | (c)100 | (c)150 | Reload Speed x1.0 | Bullet Power x1.0 | Equipped", s[5]);
-		Assert.Contains("shop: Outlaw | (b)50", s[6]);
-		Assert.Contains("shop: Get Coins | Coin Pouch | (b)10", s[7]);
-		Assert.Contains("titleMenu: Rookie tournament", s[8]);
+		Assert.Contains("credit: 20 | 3000\nshop: Get Bucks | Bucks Pouch | $0.99 | A small pack of bucks. | Bucks Bag | $2.99", s[0]);
+		Assert.Contains("shop: Get Bucks | Bucks Vault | $9.99 | The biggest pack of bucks.\n", s[1]);
+		Assert.Contains("shop: Get Bucks | Bucks Pouch", s[2]);
+		Assert.Contains("shop: Get Bucks | Bucks Bag", s[3]);
+		Assert.Contains("shop: Starter Revolver | (c)100 | (c)150 | Reload Speed x1.0 | Bullet Power x1.0 | Equipped", s[4]);
+		Assert.Contains("shop: Outlaw | (b)50", s[5]);
+		Assert.Contains("shop: Get Coins | Coin Pouch | (b)10", s[6]);
+		Assert.Contains("titleMenu: Rookie tournament", s[7]);
 	}
 
 	[Fact]
 	public void buyWithBucksOrCoinsAndNotEnoughOffersTheRightTab()
 	{
-		string[] s = screens(HostRun.run("tap credit buttonAct_coinBuy\n" + pouch + "tap shop/cash/cashSlot1 buttonAct_buy\n"
+		string[] s = HostRun.screens(HostRun.run("tap credit buttonAct_coinBuy\n" + pouch + "tap shop/cash/cashSlot1 buttonAct_buy\n"
 			+ "tap switchDlg buttonAct_yes\ntap shop tabAct_gun\ntap shop/guns/gunSlot2 buttonAct_buy\ntap switchDlg buttonAct_yes\n"));
-		Assert.Contains("shopConfirmDlg: Coin Pouch | (b)10 | A purchase cannot be undone.", s[2]);
-		Assert.Contains("credit: 10 | 4000", s[3]);
-		Assert.Contains("switchDlg: No | Yes | Not enough bucks. Get more bucks?", s[4]);
-		Assert.Contains("shop: Get Bucks", s[5]);
-		Assert.Contains("switchDlg: No | Yes | Not enough coins. Get more coins?", s[7]);
-		Assert.Contains("shop: Get Coins", s[8]);
+		Assert.Contains("shopConfirmDlg: Coin Pouch | (b)10 | A purchase cannot be undone.", s[1]);
+		Assert.Contains("credit: 10 | 4000", s[2]);
+		Assert.Contains("switchDlg: No | Yes | Not enough bucks. Get more bucks?", s[3]);
+		Assert.Contains("shop: Get Bucks", s[4]);
+		Assert.Contains("switchDlg: No | Yes | Not enough coins. Get more coins?", s[6]);
+		Assert.Contains("shop: Get Coins", s[7]);
 	}
 
 	[Fact]
@@ -60,14 +54,14 @@ public class ShopJobsTests
 	public void boughtGunIsEquippedAndEquipChangesTheTitleGun()
 	{
 		// Two coin pouches make the Ranger's 5000 coins.
-		string[] s = screens(HostRun.run("tap credit buttonAct_coinBuy\n" + pouch + pouch + "tap shop tabAct_gun\n"
+		string[] s = HostRun.screens(HostRun.run("tap credit buttonAct_coinBuy\n" + pouch + pouch + "tap shop tabAct_gun\n"
 			+ "tap shop/guns/gunSlot1 buttonAct_buy\ntap shopConfirmDlg buttonAct_buy\ntap shop buttonAct_close\n"
 			+ "tap titleMenu buttonAct_Shop\ntap shop/guns/gunSlot0 buttonAct_buy\ntap shop buttonAct_close\n"));
-		Assert.Contains("credit: 0 | 0", s[8]);
-		Assert.Contains("Equip | A plain six-shooter to begin with. | Ranger | (c)200 | (c)300 | Reload Speed x1.0 | Bullet Power x1.0 | Equipped", s[8]);
-		Assert.Contains("titleMenu: Rookie tournament : #- | Ranger", s[9]);
-		Assert.Contains("Equipped | A plain six-shooter to begin with. | Ranger | (c)200 | (c)300 | Reload Speed x1.0 | Bullet Power x1.0 | Equip |", s[11]);
-		Assert.Contains("titleMenu: Rookie tournament : #- | Starter Revolver", s[12]);
+		Assert.Contains("credit: 0 | 0", s[7]);
+		Assert.Contains("Equip | A plain six-shooter to begin with. | Ranger | (c)200 | (c)300 | Reload Speed x1.0 | Bullet Power x1.0 | Equipped", s[7]);
+		Assert.Contains("titleMenu: Rookie tournament : #- | Ranger", s[8]);
+		Assert.Contains("Equipped | A plain six-shooter to begin with. | Ranger | (c)200 | (c)300 | Reload Speed x1.0 | Bullet Power x1.0 | Equip |", s[10]);
+		Assert.Contains("titleMenu: Rookie tournament : #- | Starter Revolver", s[11]);
 	}
 
 	[Fact]
@@ -81,11 +75,11 @@ public class ShopJobsTests
 			+ string.Concat(Enumerable.Repeat(reload + confirm, 7)) + reload + "tap switchDlg buttonAct_no\ntap shop buttonAct_close\n"
 			+ "tap titleMenu buttonAct_Start\nwait 1\ntap selectTournament buttonAct_prev\ntap reviewReward buttonAct_OK\n"
 			+ "tap titleMenu buttonAct_replaceGun\n" + string.Concat(Enumerable.Repeat(reload + confirm, 3)) + reload);
-		string[] s = screens(output);
-		Assert.Contains("switchDlg: OK | Buy this gun first to upgrade it.", s[2]);
-		Assert.Contains("upgradeConfirmDlg: BULLET POWER | (c)150 | 1.1x", s[4]);
-		Assert.Contains("Starter Revolver | (c)100 | (c)300 | Reload Speed x1.0 | Bullet Power x1.1", s[5]);
-		Assert.Contains("credit: 20 | 50\nswitchDlg: No | Yes | Not enough coins.", s[20]);
+		string[] s = HostRun.screens(output);
+		Assert.Contains("switchDlg: OK | Buy this gun first to upgrade it.", s[1]);
+		Assert.Contains("upgradeConfirmDlg: BULLET POWER | (c)150 | 1.1x", s[3]);
+		Assert.Contains("Starter Revolver | (c)100 | (c)300 | Reload Speed x1.0 | Bullet Power x1.1", s[4]);
+		Assert.Contains("credit: 20 | 50\nswitchDlg: No | Yes | Not enough coins.", s[19]);
 		Assert.Contains("upgradeConfirmDlg: RELOAD SPEED | (c)1000 | 2x", output);
 		string last = HostRun.last(output);
 		Assert.Contains("credit: 20 | 7350\nshop: Starter Revolver | Max | (c)300 | Reload Speed x2.0 | Bullet Power x1.1", last);
