@@ -50,16 +50,31 @@ public static class Program
 		switch (w[0]) {
 			case "tap":
 				GameObject target = find(w[1]);
+				if (target == null) return true;
+				// A button the game disabled, named after the message it sends, takes no tap.
+				UIButton button = target.transform.Find(w[2])?.GetComponent<UIButton>();
+				if (button != null && !button.isEnabled) {
+					log.WriteLine("Error: " + w[1] + " " + w[2] + " is disabled");
+					return true;
+				}
 				if (w.Length > 3) target.SendMessage(w[2], arg(w[3]));
 				else target.SendMessage(w[2]);
 				break;
 			case "slide":
-				UISlider slider = find(w[1]).GetComponent<UISlider>();
+				target = find(w[1]);
+				if (target == null) return true;
+				UISlider slider = target.GetComponent<UISlider>();
 				slider.value = float.Parse(w[2]);
 				Scene.onSlide[slider]();
 				break;
 			case "press":
-				find("aimSystem").SendMessage("OnPress", bool.Parse(w[1]));
+				if (started(DCObjectType.pauseMenu) != null) {
+					log.WriteLine("Error: the pause menu covers the fire button");
+					return true;
+				}
+				target = find("aimSystem");
+				if (target == null) return true;
+				target.SendMessage("OnPress", bool.Parse(w[1]));
 				break;
 			case "drag":
 				Input.mousePosition += new Vector3(float.Parse(w[1]), float.Parse(w[2]), 0);
@@ -101,17 +116,29 @@ public static class Program
 		return s;
 	}
 
+	// Started and not hidden by an inactive parent: what a player sees.
+	static bool isShown(DCObject o)
+	{
+		return o != null && o.isStarted && o.gameObject.activeInHierarchy;
+	}
+
+	static DCObject started(DCObjectType type)
+	{
+		return DCObjectProvider.Instance.objectList.FirstOrDefault(o => isShown(o) && o.objectType == type);
+	}
+
 	/// <summary>
-	/// A started DCObject of that type (else the first one), or a child of it named by a path:
-	/// shop/gunSlot1.
+	/// A started, shown DCObject of that type, or a shown child of it named by a path:
+	/// shop/guns/gunSlot1; else null, with an error line.
 	/// </summary>
 	static GameObject find(string path)
 	{
 		string[] parts = path.Split(new[] { '/' }, 2);
-		DCObjectType type = (DCObjectType)Enum.Parse(typeof(DCObjectType), parts[0]);
-		DCObjectProvider p = DCObjectProvider.Instance;
-		DCObject obj = p.objectList.FirstOrDefault(o => o != null && o.objectType == type && o.isStarted) ?? p.getObject(type);
-		return parts.Length > 1 ? obj.transform.Find(parts[1]).gameObject : obj.gameObject;
+		DCObject obj = started((DCObjectType)Enum.Parse(typeof(DCObjectType), parts[0]));
+		Transform t = obj == null ? null : parts.Length > 1 ? obj.transform.Find(parts[1]) : obj.transform;
+		if (t != null && t.gameObject.activeInHierarchy) return t.gameObject;
+		log.WriteLine("Error: " + path + " is not shown");
+		return null;
 	}
 
 	/// <summary>
@@ -121,7 +148,7 @@ public static class Program
 	static void hit(string[] w)
 	{
 		ArrowControl arrow = GameControl.Instance.currentArrow;
-		if (arrow == null) {
+		if (arrow == null || !arrow.gameObject.activeInHierarchy) {
 			log.WriteLine("Error: no bullet in flight");
 			return;
 		}
@@ -133,7 +160,7 @@ public static class Program
 			DCObjectType type = (DCObjectType)Enum.Parse(typeof(DCObjectType), w[1]);
 			int n = w.Length > 2 && char.IsDigit(w[2][0]) ? int.Parse(w[2]) : 0;
 			TargetControl target = DCObjectProvider.Instance.objectList.OfType<TargetControl>()
-				.Where(t => t.objectType == type && t.isStarted && t.gameObject.activeInHierarchy).ElementAtOrDefault(n);
+				.Where(t => isShown(t) && t.objectType == type).ElementAtOrDefault(n);
 			if (target == null) {
 				log.WriteLine("Error: no active " + w[1] + " " + n);
 				return;
@@ -158,7 +185,7 @@ public static class Program
 		StringWriter s = new StringWriter();
 		s.WriteLine("-- screen --");
 		DCObject[] shown = DCObjectProvider.Instance == null ? new DCObject[0] :
-			DCObjectProvider.Instance.objectList.Where(o => o != null && o.isStarted && o.gameObject.activeInHierarchy).ToArray();
+			DCObjectProvider.Instance.objectList.Where(isShown).ToArray();
 		foreach (DCObject o in shown) {
 			var texts = o.GetComponentsInChildren<UIWidget>()
 				.Where(w => w.enabled && owner(w.transform, shown) == o)

@@ -13,6 +13,8 @@ public static partial class Scene
 
 		GameResultControl result = dc<GameResultControl>(DCObjectType.gameResult);
 		result.prizeLabel = comps<UILabel>(result, "prize", 2);
+		result.prevButton = add<UIButton>("buttonAct_recordPrev", result.transform);
+		result.nextButton = add<UIButton>("buttonAct_recordNext", result.transform);
 		result.rankListRankLabel = new UILabel[10];
 		result.rankListNameLabel = new UILabel[10];
 		result.rankListScoreLabel = new UILabel[10];

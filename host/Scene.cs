@@ -69,6 +69,8 @@ public static partial class Scene
 
 		OptionControl option = dc<OptionControl>(DCObjectType.optionMenu);
 		option.sensitiveSlider = add<UISlider>("sensitiveSlider", option.transform);
+		// The buttons the game disables are named after the message they send, for the host's tap.
+		option.musicVolBtn = add<UIButton>("buttonAct_bgm", option.transform);
 		onSlide[option.sensitiveSlider] = option.updateSensitive;
 
 		HelpControl help = dc<HelpControl>(DCObjectType.help);

@@ -25,6 +25,14 @@ public class ResultJobsTests
 		return "tap roundInfo buttonAct_start\n" + grenade + "wait 46\n" + tap;
 	}
 
+	/// <summary>
+	/// From the title through the five rounds of the rookie's first season to the season result.
+	/// </summary>
+	public static string season()
+	{
+		return start + toRookie + string.Concat(Enumerable.Repeat(passedRound() + "tap gameResult buttonAct_next\n", 5));
+	}
+
 	static string line(string screen, string prefix)
 	{
 		return screen.Split('\n').FirstOrDefault(l => l.StartsWith(prefix)) ?? "";
@@ -101,7 +109,7 @@ public class ResultJobsTests
 	[Fact]
 	public void seasonResultGivesTrophyAndPrizesAndUnlocksTheNextTournament()
 	{
-		string season = start + toRookie + string.Concat(Enumerable.Repeat(passedRound() + "tap gameResult buttonAct_next\n", 5));
+		string season = ResultJobsTests.season();
 		string fireworks = string.Concat(Enumerable.Repeat("wait 0.0333\n", 30));
 		string[] s = HostRun.screens(HostRun.run(season + fireworks + "tap seasonResult buttonAct_next\n"));
 		Assert.Contains("| PASS | player-record | Round 5", s[47]);

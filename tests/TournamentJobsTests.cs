@@ -13,13 +13,11 @@ public class TournamentJobsTests
 	const string start = "tap titleMenu buttonAct_Start\n";
 	const string rookieInfo = start + "tap selectTournament buttonAct_t1\ntap tournamentIntro buttonAct_next\n";
 
-	// A profile whose rookie season 1 was played through (five rounds passed by shooting bottles), so
-	// the rookie is in season 2; each test gets its own copy.
+	// A profile whose rookie season 1 was played through (five rounds passed), so the rookie is in
+	// season 2; each test gets its own copy.
 	static readonly Lazy<string> season2 = new Lazy<string>(() => {
-		string shots = string.Concat(Enumerable.Repeat("press true\npress false\nhit bottle 0\nhit bottle 1\nhit bottle 2\n", 70));
-		string round = "tap roundInfo buttonAct_start\nwait 3\n" + shots + "wait 46\ntap instantRoundResult buttonAct_tapScreen\ntap gameResult buttonAct_next\n";
 		string dir = HostRun.newDataDir();
-		HostRun.run(rookieInfo + "tap tournamentInfo buttonAct_next\n" + string.Concat(Enumerable.Repeat(round, 5)) + "tap seasonResult buttonAct_exit\n", dir);
+		HostRun.run(ResultJobsTests.season() + "tap seasonResult buttonAct_exit\n", dir);
 		return dir;
 	});
 
@@ -38,9 +36,10 @@ public class TournamentJobsTests
 		Assert.Contains("reviewReward:", output);
 		Assert.Contains("OpenURL: https://play.google.com/store/", output);
 		Assert.Contains("credit: 20 | 13000", HostRun.last(output));
-		string again = HostRun.last(HostRun.run(start + "tap selectTournament buttonAct_prev\n", data));
+		// Later visits show no popup, so its OK can't be tapped again.
+		string again = HostRun.last(HostRun.run(start + "tap selectTournament buttonAct_prev\ntap reviewReward buttonAct_OK\n", data));
 		Assert.Contains("credit: 20 | 13000", again);
-		Assert.DoesNotContain("reviewReward:", again);
+		Assert.Contains("Error: reviewReward is not shown", again);
 		string cancel = HostRun.run(start + "tap selectTournament buttonAct_prev\nshow\ntap reviewReward buttonAct_cancel\n");
 		Assert.Contains("reviewReward:", cancel);
 		Assert.DoesNotContain("reviewReward:", HostRun.last(cancel));
@@ -100,9 +99,9 @@ public class TournamentJobsTests
 		Assert.Contains("(c)100 | 1 |", HostRun.last(retry));
 		Assert.Contains("tournamentSimpleInfo: Rookie Tournament | Season 1", HostRun.last(retry));
 
-		// Three senior restarts (2000 coins each) leave less than the retry's 1000.
+		// Four senior restarts (2000 coins each) leave 500 of the season's 8500, less than the retry's 1000.
 		string restart = "tap selectTournament button_restart1\ntap reviveMenu buttonAct_r2\ntap switchDlg buttonAct_yes\n";
-		string poor = HostRun.run(start + restart + restart + restart + "tap selectTournament buttonAct_t1\ntap tournamentIntro buttonAct_next\n"
+		string poor = HostRun.run(start + string.Concat(Enumerable.Repeat(restart, 4)) + "tap selectTournament buttonAct_t1\ntap tournamentIntro buttonAct_next\n"
 			+ "tap tournamentInfo buttonAct_retrySeason\nshow\ntap switchDlg buttonAct_yes\n", playedProfile());
 		Assert.Contains("switchDlg: No | Yes | Not enough coins. Get more coins?", poor);
 		Assert.Contains("shop: Get Coins", HostRun.last(poor));

@@ -218,8 +218,10 @@ namespace UnityEngine
             if (m != null) Invoke(s, m, null);
         }
 
+        // Not sent to an inactive object, as in Unity.
         internal static void Send(GameObject go, string name, object arg, bool hasArg)
         {
+            if (!go.activeInHierarchy) return;
             bool found = false;
             foreach (Component c in go.components.ToArray())
             {
