@@ -63,9 +63,7 @@ public static class Program
 			case "slide":
 				target = find(w[1]);
 				if (target == null) return true;
-				UISlider slider = target.GetComponent<UISlider>();
-				slider.value = float.Parse(w[2]);
-				Scene.onSlide[slider]();
+				target.GetComponent<UISlider>().value = float.Parse(w[2]);
 				break;
 			case "press":
 				if (started(DCObjectType.pauseMenu) != null) {

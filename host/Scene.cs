@@ -7,16 +7,11 @@ using System.Linq;
 using System.Reflection;
 using UnityEngine;
 
-// A tween with no art of its own, for the abstract UITweener fields.
-public class BlankTween : UITweener { }
-
 public static partial class Scene
 {
 	public static DCObjectProvider provider;
 	public static Transform uiRoot, world;
 	public static Collider wall;
-	// What each slider notifies when it is moved (the inspector's On Value Change).
-	public static readonly Dictionary<UISlider, Action> onSlide = new Dictionary<UISlider, Action>();
 	static readonly List<Component> built = new List<Component>();
 
 	public static void register()
@@ -64,14 +59,19 @@ public static partial class Scene
 		dc<TitleMenuControl>(DCObjectType.titleMenu);
 		dc<BackgroundControl>(DCObjectType.background);
 
+		// Each number under its part, so a screen that hides a currency hides its number.
 		CreditControl credit = dc<CreditControl>(DCObjectType.credit);
+		credit.bucksObject = child(credit.gameObject, "bucksObject");
+		credit.bucksLabel = add<UILabel>("bucksLabel", credit.bucksObject.transform);
+		credit.coinObject = child(credit.gameObject, "coinObject");
+		credit.coinLabel = add<UILabel>("coinLabel", credit.coinObject.transform);
 		credit.bucksPos = objs(credit, "bucksPos", 2);
 
 		OptionControl option = dc<OptionControl>(DCObjectType.optionMenu);
 		option.sensitiveSlider = add<UISlider>("sensitiveSlider", option.transform);
+		option.sensitiveSlider.onChange = option.updateSensitive;
 		// The buttons the game disables are named after the message they send, for the host's tap.
 		option.musicVolBtn = add<UIButton>("buttonAct_bgm", option.transform);
-		onSlide[option.sensitiveSlider] = option.updateSensitive;
 
 		HelpControl help = dc<HelpControl>(DCObjectType.help);
 		help.pageContents = objs(help, "page", 5);

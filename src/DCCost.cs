@@ -1,14 +1,6 @@
 using UnityEngine;
 using System;
 
-public enum DCCostType
-{
-	coin = 0,
-	bucks = 1,
-	cash = 2,
-	none = 3,
-}
-
 /// <summary>
 /// A price: cost holds the encoded value and Cost the plain one. Cash is kept in cents.
 /// </summary>

@@ -17,36 +17,6 @@ public enum DCGameStep
 	practiceResult = 11,
 }
 
-public enum DCMsgType
-{
-	ActionImpact = 0,
-	switchMessage = 1,
-}
-
-public enum DCControlType
-{
-	screenControl = 0,
-	accelControl = 1,
-}
-
-public class DCGameConstant
-{
-	public enum GameType
-	{
-		episode00 = 0,
-		firstIsland = 1,
-	}
-}
-
 namespace DCTween
 {
-}
-
-namespace DCUI
-{
-	public static class DCConst
-	{
-		// One leaderboard a tournament, in tournament order (rookie, senior, amateur, national, practice).
-		public static string[] leaderboardID = { "board_rookie", "board_senior", "board_amateur", "board_national", "board_practice" };
-	}
 }

@@ -65,6 +65,12 @@ public class InstantRoundResultControl : DCAnimSimpleObject {
 
 	}
 
+	public override void actionEndAction ()
+	{	// call from modify animation
+		// Taps are ignored until the result animation ends, so the count cannot be skipped.
+		tabEnable = true;
+	}
+
 	public void stepRank(int num)
 	{
 		this.rankLabel.text = string.Format("[ffee55]{0}[-]/{1}",
@@ -74,8 +80,6 @@ public class InstantRoundResultControl : DCAnimSimpleObject {
 	
 	public void finalRank()
 	{
-		// Taps are ignored until the count ends, so the count cannot be skipped.
-		tabEnable = true;
 		this.rankLabel.text = string.Format("[ffee55]{0}[-]/{1}",
 		                                    DCUtility.getNumberSeqString(rank, true),
 		                                rd.roundParticipant[cpd.RoundsNum]);
@@ -83,7 +87,7 @@ public class InstantRoundResultControl : DCAnimSimpleObject {
 
 	public void buttonAct_tapScreen()
 	{	// call from ngui
-		// Guards against a tap before the count has ended.
+		// Guards against a tap before actionEndAction has run.
 		if(!tabEnable) return;
 
 		if(GameControl.Instance.tournamentType == 4)

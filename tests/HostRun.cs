@@ -48,6 +48,14 @@ public static class HostRun
 	}
 
 	/// <summary>
+	/// The screen printed after the last time that command was given (with or without its newline).
+	/// </summary>
+	public static string after(string output, string command)
+	{
+		return screens(output).Last(s => s.StartsWith(command.TrimEnd('\n') + "\n"));
+	}
+
+	/// <summary>
 	/// The screen printed after the last command.
 	/// </summary>
 	public static string last(string output)

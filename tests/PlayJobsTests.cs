@@ -139,12 +139,19 @@ public class PlayRuleTests
 	[Fact]
 	public void roundGensFallBackToTheBaseGen()
 	{
-		TargetGen plain = new TargetGen { genID = "t_main" }, fifth = new TargetGen { genID = "t_main5" };
-		TargetGenContainer.targetGenDictionary["t_main"] = plain;
-		TargetGenContainer.targetGenDictionary["t_main5"] = fifth;
-		Assert.Same(fifth, TargetGenContainer.getTargetGenList(",t_main,t_none", "5").Single());
-		Assert.Same(plain, TargetGenContainer.getTargetGenList(",t_main", "2").Single());
-		Assert.Null(TargetGenContainer.getTargetGenList(",t_none", "1"));
+		Dictionary<string, TargetGen> saved = TargetGenContainer.targetGenDictionary;
+		TargetGenContainer.targetGenDictionary = new Dictionary<string, TargetGen>(saved);
+		try {
+			TargetGen plain = new TargetGen { genID = "t_main" }, fifth = new TargetGen { genID = "t_main5" };
+			TargetGenContainer.targetGenDictionary["t_main"] = plain;
+			TargetGenContainer.targetGenDictionary["t_main5"] = fifth;
+			Assert.Same(fifth, TargetGenContainer.getTargetGenList(",t_main,t_none", "5").Single());
+			Assert.Same(plain, TargetGenContainer.getTargetGenList(",t_main", "2").Single());
+			Assert.Null(TargetGenContainer.getTargetGenList(",t_none", "1"));
+		}
+		finally {
+			TargetGenContainer.targetGenDictionary = saved;
+		}
 	}
 
 	static OppData opp(string name, int score)

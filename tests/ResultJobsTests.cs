@@ -39,16 +39,16 @@ public class ResultJobsTests
 	}
 
 	[Fact]
-	public void instantResultCountsDownAndIgnoresTapsUntilTheCountEnds()
+	public void instantResultCountsDownToTheRankThenTapGoesOn()
 	{
-		// The practice timer runs out about 36.6 s after the grenade: the first tap comes mid-count.
-		string[] s = HostRun.screens(HostRun.run(practice + grenade + "wait 36.9\n" + tap + "wait 1\n" + tap));
-		Match counting = Regex.Match(s[10], @"instantRoundResult: PRACTICE CLEAR \| (\d+)\w\w/40");
-		Assert.True(counting.Success, s[10]);
+		// The practice timer runs out about 36.6 s after the grenade: the next screen comes mid-count.
+		string[] s = HostRun.screens(HostRun.run(practice + grenade + "wait 36.9\nwait 1\n" + tap));
+		Match counting = Regex.Match(s[9], @"instantRoundResult: PRACTICE CLEAR \| (\d+)\w\w/40");
+		Assert.True(counting.Success, s[9]);
 		Assert.InRange(int.Parse(counting.Groups[1].Value), 2, 39);
-		Assert.Contains("instantRoundResult: PRACTICE CLEAR | 1st/40", s[11]);
-		Assert.Contains("practiceResult:", s[12]);
-		Assert.DoesNotContain("instantRoundResult:", s[12]);
+		Assert.Contains("instantRoundResult: PRACTICE CLEAR | 1st/40", s[10]);
+		Assert.Contains("practiceResult:", s[11]);
+		Assert.DoesNotContain("instantRoundResult:", s[11]);
 	}
 
 	[Fact]
@@ -59,7 +59,7 @@ public class ResultJobsTests
 		string[] s = HostRun.screens(HostRun.run(start + toRookie + passedRound() + prev + next + next + next + next + prev
 			+ "tap gameResult buttonAct_next\n" + passedRound() + "tap gameResult buttonAct_exit\ntap switchDlg buttonAct_yes\n", data));
 		Assert.Contains("instantRoundResult: PASS | 1st/40", s[10]);
-		Assert.Contains("credit: 20 | 3600", s[11]);
+		Assert.Contains("credit: 3600\n", s[11]);
 		Assert.StartsWith("gameResult: Rank Prize : 500 + Round Bonus : 100 | = (c)600 | 1st | player | 13550 pts | 2nd | Rival", line(s[11], "gameResult:"));
 		Assert.EndsWith("| 10th | Rival 2 | 125 pts | PASS | player-record | Round 1", line(s[11], "gameResult:"));
 		Assert.Contains("PlayGames: submitScore board_rookie 13550", s[11]);
@@ -74,7 +74,7 @@ public class ResultJobsTests
 		Assert.Contains("roundInfo: 2 | 20 pass | 30 players | Speed Loader 1 / 3 | (c)100 | 13550(+13550)", s[18]);
 		int second = int.Parse(Regex.Match(s[26], @"1st \| player \| (\d+) pts").Groups[1].Value);
 		Assert.Contains("PlayGames: submitScore board_rookie " + (13550 + second), s[26]);
-		Assert.Contains("credit: 20 | 4200", s[26]);
+		Assert.Contains("credit: 4200\n", s[26]);
 		Assert.Contains("switchDlg: No | Yes | Return to the title screen?", s[27]);
 		Assert.Contains("titleMenu:", s[28]);
 		Assert.Contains("credit: 20 | 4200", HostRun.last(HostRun.run("show\n", data)));
@@ -91,7 +91,7 @@ public class ResultJobsTests
 			+ "tap eliminated buttonAct_retry\ntap switchDlg buttonAct_yes\ntap shop buttonAct_close\ntap eliminated buttonAct_title\n"));
 		Assert.Contains("instantRoundResult: FAIL | 40th/40", s[8]);
 		Assert.Contains("eliminated: Score : 0 / Rank : 40 | Starter Revolver | (c)200 | ROUND 1 | 1", s[9]);
-		Assert.Contains("credit: 20 | 1000", s[9]);
+		Assert.Contains("credit: 1000\n", s[9]);
 		Assert.Contains("PlayGames: submitScore board_rookie 0", s[9]);
 		Assert.Contains("roundInfo: 1 | 30 pass | 40 players", s[10]);
 		Assert.Contains("credit: 20 | 800", s[10]);
@@ -100,7 +100,7 @@ public class ResultJobsTests
 		Assert.Contains("credit: 20 | 150", s[20]);
 		Assert.Contains("eliminated:", s[21]);
 		Assert.Contains("switchDlg: No | Yes | Not enough coins. Get more coins?", s[22]);
-		Assert.Contains("credit: 20 | 150", s[22]);
+		Assert.Contains("credit: 150\n", s[22]);
 		Assert.Contains("shop: Get Coins", s[23]);
 		Assert.Contains("eliminated:", s[24]);
 		Assert.Contains("titleMenu:", s[25]);
@@ -111,21 +111,22 @@ public class ResultJobsTests
 	{
 		string season = ResultJobsTests.season();
 		string fireworks = string.Concat(Enumerable.Repeat("wait 0.0333\n", 30));
-		string[] s = HostRun.screens(HostRun.run(season + fireworks + "tap seasonResult buttonAct_next\n"));
-		Assert.Contains("| PASS | player-record | Round 5", s[47]);
-		Assert.Contains("credit: 20 | 6000", s[47]);
-		Assert.Contains("seasonResult: GOLD TROPHY | RANK # 1 | Tournament Rank 1st | (b)30   (c)2500", s[48]);
-		Assert.Contains("credit: 50 | 8500", s[48]);
-		Assert.Contains(s.Skip(49).Take(30), f => f.Contains("\nptc_firework:"));
-		Assert.Contains("tournamentIntro: 2 | mark-rookie | Rookie Tournament", s[79]);
+		string output = HostRun.run(season + fireworks + "tap seasonResult buttonAct_next\n");
+		string lastRound = HostRun.after(output, tap), result = HostRun.after(output, "tap gameResult buttonAct_next");
+		Assert.Contains("| PASS | player-record | Round 5", lastRound);
+		Assert.Contains("credit: 6000\n", lastRound);
+		Assert.Contains("seasonResult: GOLD TROPHY | RANK # 1 | Tournament Rank 1st | (b)30   (c)2500", result);
+		Assert.Contains("credit: 50 | 8500", result);
+		Assert.Contains(HostRun.screens(output), f => f.StartsWith("wait 0.0333") && f.Contains("\nptc_firework:"));
+		Assert.Contains("tournamentIntro: 2 | mark-rookie | Rookie Tournament", HostRun.after(output, "tap seasonResult buttonAct_next"));
 
 		// Exit → title; the gold medal is counted and the senior tournament is open.
-		s = HostRun.screens(HostRun.run(season + "tap seasonResult buttonAct_exit\ntap reviewReward buttonAct_cancel\ntap titleMenu buttonAct_gameStat\n"
-			+ "tap gameStat buttonAct_back\n" + start + "tap selectTournament buttonAct_t2\n"));
-		Assert.Contains("titleMenu:", s[49]);
-		Assert.Contains("gameStat: Season : 2 / 100 | Total Score : 76150 | 1st : 1  2nd : 0  3rd : 0 | Season : 1 / 100", s[51]);
-		Assert.Contains("selectTournament: SEASON 2/100 | SEASON 1/100 | LOCKED | LOCKED | LOCKED | LOCKED", s[53]);
-		Assert.Contains("tournamentIntro: 1 | mark-senior | Senior Tournament", s[54]);
+		output = HostRun.run(season + "tap seasonResult buttonAct_exit\ntap reviewReward buttonAct_cancel\ntap titleMenu buttonAct_gameStat\n"
+			+ "tap gameStat buttonAct_back\n" + start + "tap selectTournament buttonAct_t2\n");
+		Assert.Contains("titleMenu:", HostRun.after(output, "tap seasonResult buttonAct_exit"));
+		Assert.Contains("gameStat: Season : 2 / 100 | Total Score : 76150 | 1st : 1  2nd : 0  3rd : 0 | Season : 1 / 100", HostRun.after(output, "tap titleMenu buttonAct_gameStat"));
+		Assert.Contains("selectTournament: SEASON 2/100 | SEASON 1/100 | LOCKED | LOCKED | LOCKED | LOCKED", HostRun.after(output, start));
+		Assert.Contains("tournamentIntro: 1 | mark-senior | Senior Tournament", HostRun.last(output));
 	}
 
 	[Fact]

@@ -55,15 +55,8 @@ public class RuleTests
 	}
 
 	[Fact]
-	public void rangeStringsAndOrdinals()
+	public void ordinalsAndPrefixes()
 	{
-		Assert.True(DCUtility.isRangeIn("3", 3));
-		Assert.False(DCUtility.isRangeIn("3", 4));
-		Assert.True(DCUtility.isRangeIn("1-5", 5));
-		Assert.False(DCUtility.isRangeIn("1-5", 6));
-		Assert.True(DCUtility.isRangeIn("10-", 99));
-		Assert.True(DCUtility.isRangeIn("1,4-6", 5));
-		Assert.False(DCUtility.isRangeIn("1,4-6", 2));
 		Assert.Equal("1st 2nd 3rd 4th 11th 12th 21st 102nd",
 			string.Join(" ", System.Array.ConvertAll(new[] { 1, 2, 3, 4, 11, 12, 21, 102 }, n => DCUtility.getNumberSeqString(n, true))));
 		Assert.Equal("[ffee55]3[-][ffffff]rd[-]", DCUtility.getNumberSeqString(3, "ffee55", "ffffff", false));

@@ -32,12 +32,12 @@ public class TitleJobsTests
 		string data = HostRun.newDataDir();
 		string output = HostRun.run("tap titleMenu buttonAct_option\ntap optionMenu buttonAct_bgm\ntap optionMenu buttonAct_control\n"
 			+ "slide optionMenu/sensitiveSlider 0.8\ntap optionMenu buttonAct_language\ntap optionMenu buttonAct_close\n", data);
-		Assert.Contains("Music : Off | Control : Tilt", output);
-		Assert.Contains("| 60", output);
+		Assert.Contains("Music : Off | 0 | Control : Tilt", output);
+		Assert.Contains("Music : Off | 60 | Control : Tilt", output);
 		string title = HostRun.last(output);
 		Assert.Contains("스타터 리볼버", title);
 		Assert.DoesNotContain("bgm: volume 1", title);
-		Assert.Contains("언어 : 한국어", HostRun.last(HostRun.run("tap titleMenu buttonAct_option\n", data)));
+		Assert.Contains("optionMenu: 언어 : 한국어 | 사운드 : 켬 | 배경음악 : 끔 | 60 |", HostRun.last(HostRun.run("tap titleMenu buttonAct_option\n", data)));
 	}
 
 	[Fact]
@@ -61,8 +61,11 @@ public class TitleJobsTests
 	[Fact]
 	public void backKeyOpensExitMenu()
 	{
-		string output = HostRun.run("key escape\nshow\ntap exitMenu buttonAct_cancel\nshow\nkey escape\ntap exitMenu buttonAct_exit\n");
-		Assert.Contains("exitMenu:", output);
+		string output = HostRun.run("key escape\ntap exitMenu buttonAct_cancel\nkey escape\ntap exitMenu buttonAct_exit\n");
+		Assert.Contains("exitMenu:", HostRun.after(output, "key escape"));
+		string cancelled = HostRun.after(output, "tap exitMenu buttonAct_cancel");
+		Assert.DoesNotContain("exitMenu:", cancelled);
+		Assert.Contains("titleMenu:", cancelled);
 		Assert.Contains("Application.Quit", HostRun.last(output));
 	}
 

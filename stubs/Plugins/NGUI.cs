@@ -1,4 +1,5 @@
 // Stand-in for NGUI: the widget, button, slider, tweener, root and panel members the game's scripts use.
+using System;
 using UnityEngine;
 
 public class UIWidget : MonoBehaviour
@@ -28,22 +29,33 @@ public class UIButton : MonoBehaviour
 
 public class UISlider : MonoBehaviour
 {
-	public float value;
-}
+	float current = 1f;
+	// The inspector's On Value Change, wired by the scene.
+	public Action onChange;
 
-// Tweens carry no timing here: playing forward jumps to the end state.
-public abstract class UITweener : MonoBehaviour
-{
-	public float tweenFactor;
-
-	public void ResetToBeginning() { tweenFactor = 0f; }
-
-	public void PlayForward()
+	// A change of value notifies onChange.
+	public float value
 	{
-		enabled = true;
-		tweenFactor = 1f;
+		get { return current; }
+		set
+		{
+			if (current == value) return;
+			current = value;
+			if (onChange != null) onChange();
+		}
 	}
 }
+
+// Tweens carry no timing here: nothing moves.
+public abstract class UITweener : MonoBehaviour
+{
+	public void ResetToBeginning() {}
+
+	public void PlayForward() { enabled = true; }
+}
+
+// A tween with no art of its own: the placeholder a scene puts in a UITweener field.
+public class BlankTween : UITweener {}
 
 public class UIRoot : MonoBehaviour {}
 

@@ -14,19 +14,17 @@ public class GPGPlayerInfo
 public class GPGScore
 {
 	public string playerId;
-	public string displayName;
 	public long rank;
 	public long value;
 }
 
-// Never signed in: the success and load-failure events are never raised.
+// Never signed in: the success event is never raised.
 #pragma warning disable 67
 public class GPGManager : MonoBehaviour
 {
 	public static event Action<string> authenticationSucceededEvent;
 	public static event Action<string> authenticationFailedEvent;
 	public static event Action<List<GPGScore>> loadScoresSucceededEvent;
-	public static event Action<string, string> loadScoresFailedEvent;
 #pragma warning restore 67
 
 	internal static void AuthenticationFailed(string error)

@@ -13,8 +13,6 @@ namespace UnityEngine
     public enum QueueMode { CompleteOthers = 0, PlayNow = 2 }
     public enum PlayMode { StopSameLayer = 0, StopAll = 4 }
 
-    public class AnimationClip : Object { }
-
     public sealed class AnimationState
     {
         public string name { get; internal set; }
@@ -27,7 +25,6 @@ namespace UnityEngine
     {
         [NonSerialized] private Dictionary<string, AnimationState> states;
 
-        public AnimationClip clip { get; set; }
         public bool isPlaying => false;
 
         public AnimationState this[string name]
@@ -40,15 +37,11 @@ namespace UnityEngine
             }
         }
 
-        public bool IsPlaying(string name) => false;
-        public bool Play() => true;
         public bool Play(string animation, PlayMode mode = PlayMode.StopSameLayer) => true;
         public AnimationState PlayQueued(string animation, QueueMode queue = QueueMode.CompleteOthers) => this[animation];
         public void CrossFade(string animation, float fadeLength = 0.3f) { }
         public AnimationState CrossFadeQueued(string animation, float fadeLength = 0.3f, QueueMode queue = QueueMode.CompleteOthers) =>
             this[animation];
-        public void Stop() { }
-        public void Stop(string name) { }
     }
 
     public struct Keyframe
@@ -101,7 +94,6 @@ namespace UnityEngine
         public AudioClip clip { get; set; }
         public float volume { get; set; } = 1;
         public bool loop { get; set; }
-        public bool mute { get; set; }
         // A blank clip ends at once unless it loops.
         public bool isPlaying => playing && loop;
 
@@ -131,7 +123,6 @@ namespace UnityEngine
         }
         public Material material { get => sharedMaterial ?? (sharedMaterial = new Material()); set => sharedMaterial = value; }
         public Material[] sharedMaterials { get => (Material[])mats.Clone(); set => mats = (Material[])value.Clone(); }
-        public Material[] materials { get => sharedMaterials; set => sharedMaterials = value; }
     }
 
     // A blank system: it has nothing to emit, so it is never playing.
@@ -160,7 +151,6 @@ namespace UnityEngine
         public Vector3 velocity { get; set; }
         public bool isKinematic { get; set; }
         public bool useGravity { get; set; } = true;
-        public void AddForce(Vector3 force) { }
         public void AddRelativeForce(Vector3 force) { }
     }
 

@@ -28,7 +28,6 @@ namespace UnityEngine
         internal static bool building;
         internal static int frameNo, serials;
         internal static double time;
-        internal static string levelName = "";
 
         public static void RegisterLevel(string name, Action build) => levels[name] = build;
 
@@ -42,7 +41,6 @@ namespace UnityEngine
             foreach (GameObject go in objects.ToArray())
                 if (!go.destroyed && (object)go.transform.parentT == null && !go.keepOnLoad) DestroyTree(go);
             Compact();
-            levelName = name;
             building = true;
             try { build(); }
             finally { building = false; }
@@ -126,12 +124,12 @@ namespace UnityEngine
             {
                 Object[] q = destroyQueue.ToArray();
                 destroyQueue.Clear();
-                foreach (Object o in q) DestroyNow(o, false);
+                foreach (Object o in q) DestroyNow(o);
             }
             Compact();
         }
 
-        internal static void DestroyNow(Object obj, bool compact = true)
+        internal static void DestroyNow(Object obj)
         {
             if (Object.Dead(obj)) return;
             if (obj is GameObject go)
@@ -148,7 +146,6 @@ namespace UnityEngine
                 Kill(c);
             }
             else obj.destroyed = true;
-            if (compact) Compact();
         }
 
         private static void DestroyTree(GameObject go)
@@ -268,13 +265,6 @@ namespace UnityEngine
             return co;
         }
 
-        public void StopCoroutine(string methodName)
-        {
-            if (routines == null) return;
-            foreach (Coroutine co in routines.ToArray())
-                if (co.methodName == methodName) co.Stop();
-        }
-
         public void StopAllCoroutines()
         {
             if (routines == null) return;
@@ -284,12 +274,6 @@ namespace UnityEngine
 
     public class YieldInstruction { }
 
-    public sealed class WaitForSeconds : YieldInstruction
-    {
-        internal readonly float seconds;
-        public WaitForSeconds(float seconds) { this.seconds = seconds; }
-    }
-
     public sealed class Coroutine : YieldInstruction
     {
         internal MonoBehaviour owner;
@@ -298,7 +282,6 @@ namespace UnityEngine
         internal bool done;
         internal int stepFrame;
         private object wait;
-        private double until;
 
         internal void Stop()
         {
@@ -311,7 +294,6 @@ namespace UnityEngine
         {
             switch (wait)
             {
-                case WaitForSeconds _: return Engine.time >= until - 1e-6;
                 case WWW w: return w.isDone;
                 case AsyncOperation a: return a.isDone;
                 case Coroutine c: return c.done;
@@ -328,7 +310,6 @@ namespace UnityEngine
             if (done) return;
             if (!more) { Stop(); return; }
             wait = routine.Current;
-            if (wait is WaitForSeconds s) until = Engine.time + s.seconds;
         }
     }
 
@@ -343,7 +324,7 @@ namespace UnityEngine
     {
         private static readonly Dictionary<Type, FieldInfo[]> fieldCache = new Dictionary<Type, FieldInfo[]>();
 
-        internal static Object Clone(Object original, Vector3? position, Quaternion? rotation)
+        internal static Object Clone(Object original)
         {
             if (Object.Dead(original)) throw new ArgumentException("The Object you want to instantiate is null.");
             GameObject src = original as GameObject ?? (original as Component)?.gameObject;
@@ -358,8 +339,8 @@ namespace UnityEngine
             GameObject root = CopyTree(src, null, map, pairs);
             root.name = src.name + "(Clone)";
             Transform st = src.transform, rt = root.transform;
-            rt.lpos = position ?? st.position;
-            rt.leuler = rotation?.euler ?? st.RawEuler;
+            rt.lpos = st.position;
+            rt.leuler = st.RawEuler;
             rt.lscale = st.lossyScale;
             foreach ((Component from, Component to) in pairs) CopyFields(from, to, map);
             if (!Engine.building && root.activeInHierarchy) Engine.ActiveChanged(root, false);

@@ -23,14 +23,10 @@ namespace UnityEngine
         public override int GetHashCode() => RuntimeHelpers.GetHashCode(this);
         public override string ToString() => name + " (" + GetType().FullName + ")";
 
-        public static Object Instantiate(Object original) => Cloner.Clone(original, null, null);
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) =>
-            Cloner.Clone(original, position, rotation);
+        public static Object Instantiate(Object original) => Cloner.Clone(original);
 
-        // Takes effect at the end of the frame; the delay is ignored.
+        // Takes effect at the end of the frame.
         public static void Destroy(Object obj) { if (!Dead(obj)) Engine.destroyQueue.Add(obj); }
-        public static void Destroy(Object obj, float t) => Destroy(obj);
-        public static void DestroyImmediate(Object obj) => Engine.DestroyNow(obj);
 
         public static void DontDestroyOnLoad(Object target)
         {
@@ -196,9 +192,6 @@ namespace UnityEngine
                 Engine.ActiveChanged(gameObject, was);
             }
         }
-
-        public int childCount => children.Count;
-        public Transform GetChild(int index) => children[index];
 
         // Direct child by name.
         public Transform FindChild(string name) => Find(name);

@@ -11,7 +11,6 @@ namespace UnityEngine
         public static float fixedDeltaTime { get; set; } = 0.02f;
         public static float deltaTime => Engine.frameStep * timeScale;
         public static float smoothDeltaTime => deltaTime;
-        public static float unscaledDeltaTime => Engine.frameStep;
         public static float time => (float)Engine.time; // scaled time since start
     }
 
@@ -54,15 +53,11 @@ namespace UnityEngine
     {
         private static string dataPath;
 
-        public static string loadedLevelName => Engine.levelName;
-
         public static string persistentDataPath
         {
             get => dataPath ?? Path.Combine(AppContext.BaseDirectory, "PersistentData");
             set => dataPath = value;
         }
-
-        public static void LoadLevel(string name) => Engine.LoadLevel(name);
 
         // The level loads at the start of the next frame.
         public static AsyncOperation LoadLevelAsync(string levelName)
@@ -96,7 +91,5 @@ namespace UnityEngine
     public sealed class Screen
     {
         public static float dpi => 0; // not reported, as on many devices
-        public static int width => 1280;
-        public static int height => 720;
     }
 }

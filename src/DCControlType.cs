@@ -1,0 +1,5 @@
+public enum DCControlType
+{
+	screenControl = 0,
+	accelControl = 1,
+}

@@ -1,0 +1,5 @@
+public enum DCMsgType
+{
+	ActionImpact = 0,
+	switchMessage = 1,
+}
