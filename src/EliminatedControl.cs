@@ -165,7 +165,8 @@ public class EliminatedControl : DCAnimSimpleObject
 	/// </summary>
 	public void buttonAct_retry()
 	{
-		// Guards against a double tap, which would charge twice; it is reset only in startup.
+		// Guards against a double tap, which would charge twice; it is reset in startup and when the
+		// credit falls short.
 		if(isNextButtonPress) return; else isNextButtonPress = true;
 
 		DCCost dcc = GameControl.Instance.retryRoundCost[roundNum];
@@ -182,6 +183,7 @@ public class EliminatedControl : DCAnimSimpleObject
 		}
 		else
 		{
+			isNextButtonPress = false;
 			int cp = (int)DCObjectType.switchDlg;
 			Dictionary<string,string> table = new Dictionary<string,string>();
 			table.Add("id","eli");

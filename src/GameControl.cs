@@ -88,6 +88,7 @@ public class GameControl : DCObject
         {
             Debug.LogWarning("A singleton already exists! Destroying new one.");
             Destroy(this);
+            return;
         }
         
         if (!PlayGameServices.isSignedIn()) {

@@ -194,6 +194,8 @@ public class GameResultControl : DCAnimSimpleObject
 		
 		if(rank > rd.roundClearLine[cp.RoundsNum])
 		{ // エリシノーター
+			passStampObj.SetActive(false);
+			gamePass = false;
 		}
 		else
 		{ // 勝ち残り
@@ -251,9 +253,9 @@ public class GameResultControl : DCAnimSimpleObject
 		int participants = GameControl.Instance.rewardData.
 			roundParticipant[GameControl.Instance.getCheckPointData().RoundsNum];
 
-		// A page exists only if it is full, e.g. 25 participants give pages 0 and 1, and page 2 is
-		// refused.
-		if((page + 1) * 10 > participants) return false; // 참가자 수를 넘을 수 없다.
+		// A page exists if it holds an entry, e.g. 25 participants give pages 0, 1 and 2, and page 3
+		// is refused.
+		if(page * 10 >= participants) return false; // 참가자 수를 넘을 수 없다.
 
 		return true;
 	}

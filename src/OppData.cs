@@ -26,7 +26,7 @@ public class OppData {
 	private float lastFireTime;
 
 	public void init() {
-		score = 0; bullsEyeCombo = 0; lastFireTime = 0; bullsState = false; reloadState = false;
+		score = 0; bullsEyeCombo = 0; lastFireTime = 0; bullsState = false; reloadState = false; bulletNum = 6;
 	}
 
 	public void leveling(int pSeasonNumber, int pRoundNumber) {
@@ -69,8 +69,7 @@ public class OppData {
 		} else {
 			bullsEyeChance = Mathf.Lerp(0.42f, 0.63f, (float)(pSeasonNumber-1)/3);
 			missChance = Mathf.Lerp(0.3f, 0.23f, (float)(pSeasonNumber-1)/3);
-			continuousBreakChance = 0.2f;
-			Mathf.Lerp(0.2f, 0.6f, (float)(pSeasonNumber-1)/3);
+			continuousBreakChance = Mathf.Lerp(0.2f, 0.6f, (float)(pSeasonNumber-1)/3);
 			fireInetval = Mathf.Lerp(2f, 1.4f, (float)(pSeasonNumber-1)/3);
 			fireInetval -= GameControl.Instance.tournamentType * 0.07f;
 			fireInvervalVariant = Mathf.Lerp(0.2f, 0.2f, (float)(pSeasonNumber-1)/3);

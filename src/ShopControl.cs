@@ -284,9 +284,9 @@ public class ShopControl : DCAnimSimpleObject {
 		switch (CurrentItemTab) {
 			case ItemCategory.bucks:
 				// Going back from the first page wraps to the last full page, e.g. 10 items and 4
-				// slots gives offset 6, showing items 6 to 9.
+				// slots gives offset 6, showing items 6 to 9; fewer items than slots give offset 0.
 				if (showWindowBucks - cashItemSlot.Length < 0) {
-					showWindowBucks = bucksItemTable.Count - cashItemSlot.Length;
+					showWindowBucks = Mathf.Max(0, bucksItemTable.Count - cashItemSlot.Length);
 				}
 				else {
 					showWindowBucks -= cashItemSlot.Length;
@@ -295,7 +295,7 @@ public class ShopControl : DCAnimSimpleObject {
 				break;
 			case ItemCategory.coin:
 				if (showWindowCoin - cashItemSlot.Length < 0) {
-					showWindowCoin = coinItemTable.Count - cashItemSlot.Length;
+					showWindowCoin = Mathf.Max(0, coinItemTable.Count - cashItemSlot.Length);
 				}
 				else {
 					showWindowCoin -= cashItemSlot.Length;
@@ -304,7 +304,7 @@ public class ShopControl : DCAnimSimpleObject {
 				break;
 			case ItemCategory.gun:
 				if (showWindowGun - gunItemSlot.Length < 0) {
-					showWindowGun = gunItemTable.Count - gunItemSlot.Length;
+					showWindowGun = Mathf.Max(0, gunItemTable.Count - gunItemSlot.Length);
 				}
 				else {
 					showWindowGun -= gunItemSlot.Length;

@@ -57,6 +57,7 @@ public class GunItemControl : ItemControl {
 
 		gProp = GameControl.Instance.getGunProperty(id);
 		gData = GameControl.Instance.userData.getGunUpgradeData(id);
+		if (gProp == null) return;
 
 		//Init Upgrde Slider
 		float fullReload = gProp.reloadBasicSpeed / gProp.reloadCost[reloadSpeedIdx].magnitude;
@@ -66,8 +67,6 @@ public class GunItemControl : ItemControl {
 		// Bullet power fills the slider against 150; a multiplier of 1.5 on a basic power of 50
 		// gives 75, which fills half.
 		upgradeBulletPowerSlider.fillAmount = fullBullet/150f;
-
-		if (gProp == null) return;
 
 		//activate
 		DCObject.tabSelect(costOfReloadSpeed, gProp.reloadCost[reloadSpeedIdx].getCostString() == "Max" ? 1 : 0);

@@ -15,6 +15,13 @@ public class StageDataContainer : MonoBehaviour {
 			stageDataList.Add( sd );
 		}
 	}
+
+	// The entries leave the static list with their container, so a reloaded scene adds them once.
+	void OnDestroy() {
+		foreach ( StageData sd in stageData ) {
+			stageDataList.Remove( sd );
+		}
+	}
 	
 	/// <summary>
 	/// Among entries whose stageRange covers the stage and that use BG data, the one with the
@@ -119,6 +126,10 @@ public class StageDataContainer : MonoBehaviour {
 		// list order.
 		if ( isProcessedOnlyType == false ) {
 			foreach ( StageData sd in stageDataList ) {
+				if ( (tag != null) && ( tag != sd.tag ) ) {
+					continue;
+				}
+
 				if ( DCUtility.isRangeIn( sd.stageRange, stageNum ) ) {
 					switch ( sd.tControl ) {
 						case StageDataControl.subtractData:

@@ -223,7 +223,7 @@ public class TargetControl : DCAnimSimpleObject {
 		
 		collider.enabled = false;
 		
-		tagBackup = tag;
+		if ( tag != "down" ) tagBackup = tag;
 		tag = "down";
 		
 		// A game-clear drop skips the down event and splash damage, so it gives no score and

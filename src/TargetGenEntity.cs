@@ -249,9 +249,9 @@ public class TargetGenEntity
 		{
 			this.currentIntervalTimer = this.currentInterval;
 		}
-		// Sequence mode starts a new wave on every interval, and the other modes wait until no
-		// target from this entity is active.
-		if (this.currentIntervalTimer >= this.currentInterval && (this.genType == TargetGenType.sequence || this.currentActiveAmount == 0))
+		// Sequence and keep-amount modes start a new wave on every interval, and the other modes
+		// wait until no target from this entity is active.
+		if (this.currentIntervalTimer >= this.currentInterval && (this.genType == TargetGenType.sequence || this.genType == TargetGenType.keepAmount || this.currentActiveAmount == 0))
 		{
 			// currentGenTimeNumber counts waves from 1, so genAmountCurve is evaluated at wave
 			// index currentGenTimeNumber - 1.

@@ -49,6 +49,7 @@ public class TournamentIntroControl : DCAnimSimpleObject {
 		
 		// Old animations are cleared first. After 0.1 s, waitOver sets waitFlag, and
 		// buttonAct_next ignores presses until then.
+		this.waitFlag=false;
 		DCAnimation.removeAnimation(this.gameObject.gameObject);
 		DCAnimation.addWaitAnim(this.gameObject,0.1f,waitOver);
 		

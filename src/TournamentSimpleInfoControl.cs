@@ -16,7 +16,7 @@ public class TournamentSimpleInfoControl : DCAnimSimpleObject {
     /// arg must be a boxed int index into positionList, or the cast throws.
     /// </summary>
     public override void startup(object arg){
-		base.startup();
+		this.startup();
 		int index=(int)arg;
 		this.selectAnchorPos(index);
     }

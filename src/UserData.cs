@@ -578,11 +578,10 @@ public class UserData
             return false;
         }
 
-        // The score argument is ignored; the current LastScore is compared instead. The checkpoint
-        // is saved only when it is strictly higher.
-        if (tempCheckPointData.Score < LastScore)
+        // The checkpoint is saved only when the score is strictly higher.
+        if (tempCheckPointData.Score < score)
         {
-            tempCheckPointData.Score = LastScore;
+            tempCheckPointData.Score = score;
             return true;
         }
         Debug.Log("CheckPoint save failed!");

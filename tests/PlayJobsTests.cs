@@ -42,8 +42,8 @@ public class PlayJobsTests
 		Assert.Contains("comboMessage: +5x2", s[10]);
 		Assert.Contains("| player | 20 |", line(s[10], "mainUI:"));
 		Assert.Contains("bullsEyeMessage: BULLSEYE", s[13]);
-		Assert.StartsWith("mainUI: 1st | player | 35 | 2nd | Rival", line(s[14], "mainUI:"));
-		Assert.Contains("img_trophy1 | img_strip01 | Pass", line(s[14], "mainUI:"));
+		Assert.StartsWith("mainUI: 2nd | Rival 13 | 80 | 3rd | player | 35 | 5th | Rival 4 | 20", line(s[14], "mainUI:"));
+		Assert.Contains("img_trophy3 | img_strip01 | Pass", line(s[14], "mainUI:"));
 		Assert.Contains("1 combo", line(s[14], "mainUI:"));
 		// The pass line of the first round is 30 of 40.
 		Match result = Regex.Match(HostRun.last(output), @"instantRoundResult: PRACTICE (CLEAR|OVER) \| (\d+)(st|nd|rd|th)/40");
@@ -86,8 +86,9 @@ public class PlayJobsTests
 	[Fact]
 	public void attackingTargetsDrainLifeUntilTheRoundEnds()
 	{
-		string[] s = HostRun.screens(HostRun.run(rookie + "wait 10\nwait 20\n"));
-		Assert.Contains("cube:", s[5]);
+		// The attack gen keeps its amount of cubes: one at first, two once its curve doubles.
+		string[] s = HostRun.screens(HostRun.run(rookie + "wait 15\nwait 20\n"));
+		Assert.Equal(2, Regex.Matches(s[5], "\ncube:").Count);
 		Assert.Contains("mainUI:", s[5]);
 		Assert.Contains("lose 0", s[6]);
 		Assert.Contains("instantRoundResult:", s[6]);

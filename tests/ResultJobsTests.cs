@@ -61,13 +61,13 @@ public class ResultJobsTests
 		Assert.Contains("instantRoundResult: PASS | 1st/40", s[10]);
 		Assert.Contains("credit: 3600\n", s[11]);
 		Assert.StartsWith("gameResult: Rank Prize : 500 + Round Bonus : 100 | = (c)600 | 1st | player | 13550 pts | 2nd | Rival", line(s[11], "gameResult:"));
-		Assert.EndsWith("| 10th | Rival 2 | 125 pts | PASS | player-record | Round 1", line(s[11], "gameResult:"));
+		Assert.EndsWith("| 10th | Rival 17 | 90 pts | PASS | player-record | Round 1", line(s[11], "gameResult:"));
 		Assert.Contains("PlayGames: submitScore board_rookie 13550", s[11]);
 		// Prev on the first page and next on the last (the fourth of 40 players) stay put.
 		Assert.Equal(line(s[11], "gameResult:"), line(s[12], "gameResult:"));
 		Assert.Contains("(c)600 | 11th | Rival", line(s[13], "gameResult:"));
 		Assert.DoesNotContain("player", line(s[13], "gameResult:"));
-		Assert.Contains("| 39th | Rival 33 | 15 pts | PASS | Round 1", line(s[15], "gameResult:"));
+		Assert.Contains("| 39th | Rival 38 | 10 pts | PASS | Round 1", line(s[15], "gameResult:"));
 		Assert.Equal(line(s[15], "gameResult:"), line(s[16], "gameResult:"));
 		Assert.Equal(line(s[14], "gameResult:"), line(s[17], "gameResult:"));
 		// Next: round 2 with the banked score; its pass adds the prize again and submits the sum.
@@ -88,7 +88,7 @@ public class ResultJobsTests
 		string[] s = HostRun.screens(HostRun.run(start + "tap selectTournament button_restart0\ntap reviveMenu buttonAct_r2\ntap switchDlg buttonAct_yes\n"
 			+ toRookie + failedRound + "tap eliminated buttonAct_retry\ntap roundInfo buttonAct_buySpeedLoader\ntap roundInfo buttonAct_buySpeedLoader\n"
 			+ failedRound + "tap eliminated buttonAct_gunReplace\n" + upgrade + upgrade + "tap shop buttonAct_close\n"
-			+ "tap eliminated buttonAct_retry\ntap switchDlg buttonAct_yes\ntap shop buttonAct_close\ntap eliminated buttonAct_title\n"));
+			+ "tap eliminated buttonAct_retry\ntap switchDlg buttonAct_no\ntap eliminated buttonAct_retry\ntap switchDlg buttonAct_yes\ntap shop buttonAct_close\ntap eliminated buttonAct_title\n"));
 		Assert.Contains("instantRoundResult: FAIL | 40th/40", s[8]);
 		Assert.Contains("eliminated: Score : 0 / Rank : 40 | Starter Revolver | (c)200 | ROUND 1 | 1", s[9]);
 		Assert.Contains("credit: 1000\n", s[9]);
@@ -101,9 +101,12 @@ public class ResultJobsTests
 		Assert.Contains("eliminated:", s[21]);
 		Assert.Contains("switchDlg: No | Yes | Not enough coins. Get more coins?", s[22]);
 		Assert.Contains("credit: 150\n", s[22]);
-		Assert.Contains("shop: Get Coins", s[23]);
-		Assert.Contains("eliminated:", s[24]);
-		Assert.Contains("titleMenu:", s[25]);
+		// Declined, the retry asks again.
+		Assert.DoesNotContain("switchDlg:", s[23]);
+		Assert.Contains("switchDlg: No | Yes | Not enough coins. Get more coins?", s[24]);
+		Assert.Contains("shop: Get Coins", s[25]);
+		Assert.Contains("eliminated:", s[26]);
+		Assert.Contains("titleMenu:", s[27]);
 	}
 
 	[Fact]

@@ -77,9 +77,11 @@ public class RuleTests
 		list.Add(stage("2-", "b,c", StageDataControl.addData));
 		list.Add(stage("3", "b", StageDataControl.subtractData));
 		list.Add(stage("5", "z", StageDataControl.only));
+		list.Add(new StageData { stageRange = "3", targetSetString = "c", tControl = StageDataControl.subtractData, tag = "senior" });
 		Assert.Equal(",a", StageDataContainer.getTargetSetMarkupString(1));
 		Assert.Equal(",a,b,c", StageDataContainer.getTargetSetMarkupString(2));
-		Assert.Equal(",a,c", StageDataContainer.getTargetSetMarkupString(3));
+		Assert.Equal(",a,c", StageDataContainer.getTargetSetMarkupString(3, "rookie"));
+		Assert.Equal(",a", StageDataContainer.getTargetSetMarkupString(3));
 		Assert.Equal("z", StageDataContainer.getTargetSetMarkupString(5));
 		Assert.Null(StageDataContainer.getTargetSetMarkupString(4, "senior"));
 		Assert.Equal("a,c", DCUtility.parseMarkupStringToCodeString(",a, c,"));
