@@ -4,7 +4,7 @@ using System.Text.RegularExpressions;
 using Xunit;
 
 /// <summary>
-/// Jobs 14 to 18: playing a round, through the real screens from the title.
+/// Playing a round, through the real screens from the title.
 /// </summary>
 public class PlayJobsTests
 {

@@ -3,7 +3,7 @@ using System.Text.RegularExpressions;
 using Xunit;
 
 /// <summary>
-/// Jobs 19 to 23: the result screens after a round, through the real screens from the title. A round
+/// The result screens after a round, through the real screens from the title. A round
 /// is passed honestly with the grenade, whose blast scores far above the rivals. The instant result's
 /// PASS and FAIL routes are read where they lead: the game result and eliminated tests.
 /// </summary>

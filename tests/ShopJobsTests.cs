@@ -7,7 +7,7 @@ using System.Net.Sockets;
 using Xunit;
 
 /// <summary>
-/// Jobs 24 to 29: the shop, opened from the title and the credit display, through the host's scene.
+/// The shop, opened from the title and the credit display, through the host's scene.
 /// </summary>
 public class ShopJobsTests
 {

@@ -1,7 +1,7 @@
 using Xunit;
 
 /// <summary>
-/// Jobs 1 to 8: launch to the title and what the title offers, through the host's scene.
+/// Launch to the title and what the title offers, through the host's scene.
 /// </summary>
 public class TitleJobsTests
 {

@@ -5,7 +5,7 @@ using System.Text.RegularExpressions;
 using Xunit;
 
 /// <summary>
-/// Jobs 9 to 13 (the tournament screens before a round) and job 6 (the review reward of the second
+/// The tournament screens before a round and the review reward of the second
 /// title visit), through the host's scene.
 /// </summary>
 public class TournamentJobsTests
