@@ -161,14 +161,14 @@ public class TargetControl : DCAnimSimpleObject {
 	/// </summary>
 	private float getCurrentSpeedCorrection( float currentPosition ) {
 		float onePieceLength = 1f/speedTable.Length;
-		int speedTableCount = Mathf.FloorToInt( currentPosition / onePieceLength );
+		int speedTableIndex = Mathf.FloorToInt( currentPosition / onePieceLength );
 		
-		if ( (speedTableCount+1) > (speedTable.Length-1) ) speedTableCount = speedTable.Length-2;
+		if ( (speedTableIndex+1) > (speedTable.Length-1) ) speedTableIndex = speedTable.Length-2;
 		
-		float currentSpeed = speedTable[ speedTableCount ];
-		float currentSpeed2 = speedTable[ speedTableCount+1 ];
+		float startSpeed = speedTable[ speedTableIndex ];
+		float endSpeed = speedTable[ speedTableIndex+1 ];
 		
-		return Mathf.Lerp( currentSpeed, currentSpeed2, (currentPosition - speedTableCount * onePieceLength) / onePieceLength ); 
+		return Mathf.Lerp( startSpeed, endSpeed, (currentPosition - speedTableIndex * onePieceLength) / onePieceLength ); 
 	}
 	
 	public void updateTargetPosition() {

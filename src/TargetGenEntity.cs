@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using System.Runtime.CompilerServices;
+using System.Linq;
 using UnityEngine;
 
 [Serializable]
@@ -116,7 +116,7 @@ public class TargetGenEntity
 		{
 			// Adding the same handler twice is ignored, so repeated subscription still fires each
 			// listener once per end.
-			if (this.onTargetEntityEnd == null || !global::System.Linq.Enumerable.Contains<Delegate>(this.onTargetEntityEnd.GetInvocationList(), value))
+			if (this.onTargetEntityEnd == null || !this.onTargetEntityEnd.GetInvocationList().Contains(value))
 			{
 				this.onTargetEntityEnd += value;
 			}
@@ -131,7 +131,7 @@ public class TargetGenEntity
 	{
 		add
 		{
-			if (this.onAllTargetEnd == null || !global::System.Linq.Enumerable.Contains<Delegate>(this.onAllTargetEnd.GetInvocationList(), value))
+			if (this.onAllTargetEnd == null || !this.onAllTargetEnd.GetInvocationList().Contains(value))
 			{
 				this.onAllTargetEnd += value;
 			}
@@ -176,7 +176,7 @@ public class TargetGenEntity
 		{
 			// With the secondary curve, the multiplier is drawn at random between the two curves'
 			// values at this time.
-			this.currentInterval = this.interval * global::UnityEngine.Random.Range(this.intervalCurve.Evaluate(this.currentTimer), this.intervalCurve2.Evaluate(this.currentTimer));
+			this.currentInterval = this.interval * UnityEngine.Random.Range(this.intervalCurve.Evaluate(this.currentTimer), this.intervalCurve2.Evaluate(this.currentTimer));
 		}
 		this.bombIsOn = false;
 		this.currentSeqIntervalTimer = 0f;
@@ -186,7 +186,7 @@ public class TargetGenEntity
 		this.currentDownNumber = 0;
 		this.currentGenTimeNumber = 0;
 		// pathObj must hold at least one path, or the random index is out of range.
-		this.currentUsePath = this.pathObj[global::UnityEngine.Random.Range(0, this.pathObj.Length)];
+		this.currentUsePath = this.pathObj[UnityEngine.Random.Range(0, this.pathObj.Length)];
 		this.dataInit();
 	}
 
@@ -226,8 +226,8 @@ public class TargetGenEntity
 		}
 		// The elapsed timer uses smoothDeltaTime for curve lookups and the duration end, while the
 		// interval timer uses the raw deltaTime.
-		this.currentTimer += ((!this.isPause) ? global::UnityEngine.Time.smoothDeltaTime : 0f);
-		this.currentIntervalTimer += ((!this.isPause) ? global::UnityEngine.Time.deltaTime : 0f);
+		this.currentTimer += ((!this.isPause) ? Time.smoothDeltaTime : 0f);
+		this.currentIntervalTimer += ((!this.isPause) ? Time.deltaTime : 0f);
 		if (this.endType == TargetEndType.downCount && this.currentDownNumber >= this.optEndNum)
 		{
 			this.endProcess();
@@ -245,7 +245,7 @@ public class TargetGenEntity
 		}
 		// When life falls below this threshold the interval is treated as already elapsed, so the
 		// next wave starts at once.
-		if ((float)this.gd.Life < this.immediatlyGenByLife)
+		if (this.gd.Life < this.immediatlyGenByLife)
 		{
 			this.currentIntervalTimer = this.currentInterval;
 		}
@@ -262,17 +262,17 @@ public class TargetGenEntity
 			}
 			else
 			{
-				this.currentInterval = this.interval * global::UnityEngine.Random.Range(this.intervalCurve.Evaluate(this.currentTimer), this.intervalCurve2.Evaluate(this.currentTimer));
+				this.currentInterval = this.interval * UnityEngine.Random.Range(this.intervalCurve.Evaluate(this.currentTimer), this.intervalCurve2.Evaluate(this.currentTimer));
 			}
 			this.currentIntervalTimer = 0f;
-			this.currentUsePath = this.pathObj[global::UnityEngine.Random.Range(0, this.pathObj.Length)];
+			this.currentUsePath = this.pathObj[UnityEngine.Random.Range(0, this.pathObj.Length)];
 			this.currentPathTable = this.currentUsePath.getPathRandomMove();
 			this.currentSpeedTable = this.currentUsePath.getMySpeed();
 			if (this.offsetPath != null && this.offsetPath.Length > 0)
 			{
 				if (this.isRandomOffset)
 				{
-					this.currentOffsetPath = this.offsetPath[global::UnityEngine.Random.Range(0, this.offsetPath.Length)];
+					this.currentOffsetPath = this.offsetPath[UnityEngine.Random.Range(0, this.offsetPath.Length)];
 				}
 				else
 				{
@@ -309,7 +309,7 @@ public class TargetGenEntity
 		{
 			// In bomb mode the whole group is spawned once the optBombInterval delay has counted
 			// down.
-			this.currentSeqIntervalTimer -= ((!this.isPause) ? global::UnityEngine.Time.deltaTime : 0f);
+			this.currentSeqIntervalTimer -= ((!this.isPause) ? Time.deltaTime : 0f);
 			if (this.currentSeqIntervalTimer < 0f)
 			{
 				this.bombIsOn = false;
@@ -319,15 +319,15 @@ public class TargetGenEntity
 		}
 		if (this.genType == TargetGenType.sequence)
 		{
-			this.currentSeqIntervalTimer += ((!this.isPause) ? global::UnityEngine.Time.deltaTime : 0f);
+			this.currentSeqIntervalTimer += ((!this.isPause) ? Time.deltaTime : 0f);
 			// Each spawn in a sequence waits optSequenceInterval, up to genAmount times the curve
 			// value, truncated. For example, 5 x 0.7 gives 3 targets.
-			if (this.currentSeqIntervalTimer > this.optSequenceInterval && this.currentGenAmount < (int)((float)this.genAmount * this.genAmountCurve.Evaluate((float)(this.currentGenTimeNumber - 1))))
+			if (this.currentSeqIntervalTimer > this.optSequenceInterval && this.currentGenAmount < (int)(this.genAmount * this.genAmountCurve.Evaluate(this.currentGenTimeNumber - 1)))
 			{
 				this.currentSeqIntervalTimer = 0f;
 				if (!this.lockUsePath)
 				{
-					this.currentUsePath = this.pathObj[global::UnityEngine.Random.Range(0, this.pathObj.Length)];
+					this.currentUsePath = this.pathObj[UnityEngine.Random.Range(0, this.pathObj.Length)];
 					this.currentPathTable = this.currentUsePath.getPathRandomMove();
 					this.currentSpeedTable = this.currentUsePath.getMySpeed();
 				}
@@ -336,10 +336,10 @@ public class TargetGenEntity
 					// An open offset path spreads n targets from 0 to 1 with n - 1 steps so that
 					// both ends are used, and a closed path uses n steps so the first and last do
 					// not overlap. For example, 3 targets on an open path get 0, 0.5 and 1.
-					int num = (!this.currentOffsetPath.isClosedPath) ? ((int)((float)this.genAmount * this.genAmountCurve.Evaluate((float)(this.currentGenTimeNumber - 1))) - 1) : ((int)((float)this.genAmount * this.genAmountCurve.Evaluate((float)(this.currentGenTimeNumber - 1))));
+					int stepCount = (!this.currentOffsetPath.isClosedPath) ? ((int)(this.genAmount * this.genAmountCurve.Evaluate(this.currentGenTimeNumber - 1)) - 1) : ((int)(this.genAmount * this.genAmountCurve.Evaluate(this.currentGenTimeNumber - 1)));
 					// When the divisor is 0, as with one target on an open path, the target is
 					// placed at the middle of the path.
-					this.forkTarget((num != 0) ? ((float)this.currentGenAmount / (float)num) : 0.5f);
+					this.forkTarget((stepCount != 0) ? ((float)this.currentGenAmount / stepCount) : 0.5f);
 				}
 				else
 				{
@@ -356,35 +356,35 @@ public class TargetGenEntity
 
 	public void forkTarget(float percent)
 	{
-		TargetControl objectNotActive = DCObjectProvider.Instance.getObjectNotActive(this.currentGenObject) as TargetControl;
+		TargetControl target = DCObjectProvider.Instance.getObjectNotActive(this.currentGenObject) as TargetControl;
 		// When the pool has no inactive object of this type, the spawn is skipped and the counters
 		// stay unchanged.
-		if (objectNotActive == null)
+		if (target == null)
 		{
 			return;
 		}
 		Vector3 offset = (this.currentOffsetPath == null) ? Vector3.zero : this.currentOffsetPath.pointOnPathInLocal(this.offsetPathPos, percent);
 		// The spread adds a random X and Y jitter within ±spreadAmount on top of the offset-path
 		// position.
-		objectNotActive.setOffset(offset + new Vector3(global::UnityEngine.Random.Range(this.spreadAmount * -1f, this.spreadAmount), global::UnityEngine.Random.Range(this.spreadAmount * -1f, this.spreadAmount), 0f));
+		target.setOffset(offset + new Vector3(UnityEngine.Random.Range(this.spreadAmount * -1f, this.spreadAmount), UnityEngine.Random.Range(this.spreadAmount * -1f, this.spreadAmount), 0f));
 		// lockPathRandomPos makes the target reuse the randomized path table picked for this wave,
 		// and otherwise the target takes the path object itself.
 		if (this.lockPathRandomPos)
 		{
-			objectNotActive.setTargetMoveTable(this.currentPathTable, this.currentSpeedTable);
+			target.setTargetMoveTable(this.currentPathTable, this.currentSpeedTable);
 		}
 		else
 		{
-			objectNotActive.setTargetMoveTable(this.currentUsePath);
+			target.setTargetMoveTable(this.currentUsePath);
 		}
-		objectNotActive.setSpeed(this.speed);
-		objectNotActive.OnTargetDisappear += new DCHandler.HandlerArg(this.targetDisappear);
-		objectNotActive.OnTargetDown += new DCHandler.HandlerArg(this.targetDown);
-		objectNotActive.OnAttackPlayer += new DCHandler.HandlerArg(this.targetAttackPlayer);
-		objectNotActive.setRandomOffset(this.randomOffset);
-		objectNotActive.startup();
+		target.setSpeed(this.speed);
+		target.OnTargetDisappear += new DCHandler.HandlerArg(this.targetDisappear);
+		target.OnTargetDown += new DCHandler.HandlerArg(this.targetDown);
+		target.OnAttackPlayer += new DCHandler.HandlerArg(this.targetAttackPlayer);
+		target.setRandomOffset(this.randomOffset);
+		target.startup();
 		this.currentActiveAmount++;
-		this.currentTargetList.Add(objectNotActive);
+		this.currentTargetList.Add(target);
 	}
 
 	public void initPeriodBomb()
@@ -400,18 +400,18 @@ public class TargetGenEntity
 
 	public void forkBomb()
 	{
-		for (int i = 0; i < (int)((float)this.genAmount * this.genAmountCurve.Evaluate((float)(this.currentGenTimeNumber - 1))); i++)
+		for (int i = 0; i < (int)(this.genAmount * this.genAmountCurve.Evaluate(this.currentGenTimeNumber - 1)); i++)
 		{
 			if (!this.lockUsePath)
 			{
-				this.currentUsePath = this.pathObj[global::UnityEngine.Random.Range(0, this.pathObj.Length)];
+				this.currentUsePath = this.pathObj[UnityEngine.Random.Range(0, this.pathObj.Length)];
 				this.currentPathTable = this.currentUsePath.getPathRandomMove();
 				this.currentSpeedTable = this.currentUsePath.getMySpeed();
 			}
 			if (this.currentOffsetPath != null)
 			{
-				int num = (!this.currentOffsetPath.isClosedPath) ? ((int)((float)this.genAmount * this.genAmountCurve.Evaluate((float)(this.currentGenTimeNumber - 1))) - 1) : ((int)((float)this.genAmount * this.genAmountCurve.Evaluate((float)(this.currentGenTimeNumber - 1))));
-				this.forkTarget((num != 0) ? ((float)i / (float)num) : 0.5f);
+				int stepCount = (!this.currentOffsetPath.isClosedPath) ? ((int)(this.genAmount * this.genAmountCurve.Evaluate(this.currentGenTimeNumber - 1)) - 1) : ((int)(this.genAmount * this.genAmountCurve.Evaluate(this.currentGenTimeNumber - 1)));
+				this.forkTarget((stepCount != 0) ? ((float)i / stepCount) : 0.5f);
 			}
 			else
 			{
@@ -428,10 +428,10 @@ public class TargetGenEntity
 	{
 		// Keep-amount mode spawns at most one target per call, at a random point on the offset
 		// path. Its curve is evaluated at elapsed seconds, not at the wave index.
-		if (this.currentActiveAmount < (int)((float)this.genAmount * this.genAmountCurve.Evaluate(this.currentTimer)))
+		if (this.currentActiveAmount < (int)(this.genAmount * this.genAmountCurve.Evaluate(this.currentTimer)))
 		{
 			this.currentGenObject = this.getTargetType();
-			this.forkTarget(global::UnityEngine.Random.Range(0f, 1f));
+			this.forkTarget(UnityEngine.Random.Range(0f, 1f));
 		}
 	}
 
@@ -448,7 +448,7 @@ public class TargetGenEntity
 		DCObjectType result;
 		if (this.isRandomGen)
 		{
-			result = this.genObj[global::UnityEngine.Random.Range(0, this.genObj.Length)];
+			result = this.genObj[UnityEngine.Random.Range(0, this.genObj.Length)];
 		}
 		else
 		{
@@ -468,7 +468,7 @@ public class TargetGenEntity
 		TargetControl result = null;
 		if (this.isRandomGen)
 		{
-			result = (DCObjectProvider.Instance.getObjectNotActive(this.genObj[global::UnityEngine.Random.Range(0, this.genObj.Length)]) as TargetControl);
+			result = (DCObjectProvider.Instance.getObjectNotActive(this.genObj[UnityEngine.Random.Range(0, this.genObj.Length)]) as TargetControl);
 		}
 		else
 		{

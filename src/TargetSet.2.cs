@@ -61,11 +61,11 @@ public class TargetSet
 		}
 		this.currentTime = 0f;
 		// The cap on live targets is the time curve times the stage ratio, floored.
-		int num = Mathf.FloorToInt(this.balanceNumCurve.Evaluate(setTime) * this.balanceRatioByStageCurve.Evaluate((float)this.ud.LastStage));
+		int balanceNum = Mathf.FloorToInt(this.balanceNumCurve.Evaluate(setTime) * this.balanceRatioByStageCurve.Evaluate(this.ud.LastStage));
 		// The spawn chance is a percentage. For example, 0.4 x 0.5 x 100 gives 20, a 20 percent
 		// chance on each check.
-		int num2 = Mathf.FloorToInt(this.genProbabilityCurve.Evaluate(setTime) * this.genRatioByStageCurve.Evaluate((float)this.ud.LastStage) * 100f);
-		if (this.currentTargetNum < num && UnityEngine.Random.Range(0, 100) < num2)
+		int genProbability = Mathf.FloorToInt(this.genProbabilityCurve.Evaluate(setTime) * this.genRatioByStageCurve.Evaluate(this.ud.LastStage) * 100f);
+		if (this.currentTargetNum < balanceNum && UnityEngine.Random.Range(0, 100) < genProbability)
 		{
 			this.forkNewTarget();
 		}
@@ -128,22 +128,22 @@ public class TargetSet
 
 	public TargetControl getRandomTargetObj()
 	{
-		List<int> list = new List<int>();
+		List<int> indexList = new List<int>();
 		for (int i = 0; i < this.targetObjs.Length; i++)
 		{
-			list.Add(i);
+			indexList.Add(i);
 		}
 		// Indices are drawn without repeats until an inactive target is found, so each slot is
 		// tried at most once.
-		while (list.Count > 0)
+		while (indexList.Count > 0)
 		{
-			int index = UnityEngine.Random.Range(0, list.Count);
-			int index2 = list[index];
-			if (!this.targetObjs[index2].gameObject.activeSelf)
+			int listIndex = UnityEngine.Random.Range(0, indexList.Count);
+			int targetIndex = indexList[listIndex];
+			if (!this.targetObjs[targetIndex].gameObject.activeSelf)
 			{
-				return this.targetObjs[index2];
+				return this.targetObjs[targetIndex];
 			}
-			list.RemoveAt(index);
+			indexList.RemoveAt(listIndex);
 		}
 		return null;
 	}

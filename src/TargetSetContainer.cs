@@ -33,35 +33,35 @@ public class TargetSetContainer : MonoBehaviour
 
 	public static List<TargetSet> getTargetSetList(string tStr, string optString = null)
 	{
-		List<TargetSet> list = new List<TargetSet>();
-		string tString = DCUtility.parseMarkupStringToCodeString(tStr);
-		string[] array = DCUtility.parseCodeStringToCodeList(tString);
-		for (int i = 0; i < array.Length; i++)
+		List<TargetSet> retList = new List<TargetSet>();
+		string codeString = DCUtility.parseMarkupStringToCodeString(tStr);
+		string[] codeStringList = DCUtility.parseCodeStringToCodeList(codeString);
+		for (int i = 0; i < codeStringList.Length; i++)
 		{
-			TargetSet tatgetSet;
+			TargetSet targetSet;
 			if (optString != null)
 			{
 				// An ID with the optional suffix is tried first, and the plain ID is the fallback.
-				tatgetSet = TargetSetContainer.getTatgetSet(array[i] + optString);
-				if (tatgetSet == null)
+				targetSet = TargetSetContainer.getTatgetSet(codeStringList[i] + optString);
+				if (targetSet == null)
 				{
-					tatgetSet = TargetSetContainer.getTatgetSet(array[i]);
+					targetSet = TargetSetContainer.getTatgetSet(codeStringList[i]);
 				}
 			}
 			else
 			{
-				tatgetSet = TargetSetContainer.getTatgetSet(array[i]);
+				targetSet = TargetSetContainer.getTatgetSet(codeStringList[i]);
 			}
-			if (tatgetSet != null)
+			if (targetSet != null)
 			{
-				list.Add(tatgetSet);
+				retList.Add(targetSet);
 			}
 		}
 		// When no ID resolves, the result is null rather than an empty list.
-		if (list.Count == 0)
+		if (retList.Count == 0)
 		{
 			return null;
 		}
-		return list;
+		return retList;
 	}
 }

@@ -31,14 +31,14 @@ public class bottleControl : TargetControl
 
 	public override void targetDown(bool isClearDown)
 	{		
-		GameObject go = DCUtility.effectPop(fragType, transform.position);
+		GameObject fragment = DCUtility.effectPop(fragType, transform.position);
 		GameControl.Instance.gameData.ComboCounter++;
-		GameObject go2 = DCUtility.effectPop(DCObjectType.comboMessage, transform.position + new Vector3(0f, 5f, 0f));
+		GameObject comboMessage = DCUtility.effectPop(DCObjectType.comboMessage, transform.position + new Vector3(0f, 5f, 0f));
 		// mc is kept so that a later bullseye hit can rewrite this popup label.
-		mc = go2.GetComponent<MessageControl>();
+		mc = comboMessage.GetComponent<MessageControl>();
 		if (isHitBulleye)
 		{			
-			go.GetComponent<FragmentControl>().matToBullsEye();
+			fragment.GetComponent<FragmentControl>().matToBullsEye();
 			int BullsEyeCombo = GameControl.Instance.gameData.BullsEyeComobo;
 			BullsEyeCombo = (BullsEyeCombo > 6) ? 6 : BullsEyeCombo;
 			BullsEyeCombo *= 10;
@@ -54,7 +54,7 @@ public class bottleControl : TargetControl
 		}
 		else
 		{
-			go.GetComponent<FragmentControl>().matToNormal();
+			fragment.GetComponent<FragmentControl>().matToNormal();
 			if (breakCount > 1)
 			{
 				mc.setLabel(string.Format("+{0}x{1}", (5*GameControl.Instance.gameData.ScoreMultiply), ((breakCount<=3)?breakCount:3)));
