@@ -174,11 +174,11 @@ public class BulletUIControl : DCAnimSimpleObject
 	/// <summary>
 	/// Additions the bullet.
 	/// </summary>
-	/// <param name="num">Number.</param>
-	public void addBullet(int num)
+	/// <param name="bulletNum">Bullet number.</param>
+	public void addBullet(int bulletNum)
 	{
 		DCUtility.soundPop(gameObject, "pull");
-		GameControl.Instance.gameData.BulletNum = num;
+		GameControl.Instance.gameData.BulletNum = bulletNum;
 	}
 	
 	/// <summary>

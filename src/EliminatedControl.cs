@@ -153,11 +153,10 @@ public class EliminatedControl : DCAnimSimpleObject
 	/// </summary>
 	public void updateCredit()
 	{
-		int cp = (int)DCObjectType.credit;
 		System.Collections.Hashtable table = new System.Collections.Hashtable();
 		table.Add("pos",creditAnchor.transform.position);
 		table.Add("bucks","no");
-		UIMenuControl.appendMenu((DCObjectType)cp,table);
+		UIMenuControl.appendMenu(DCObjectType.credit,table);
 	}
 
 	/// <summary>
@@ -184,12 +183,11 @@ public class EliminatedControl : DCAnimSimpleObject
 		else
 		{
 			isNextButtonPress = false;
-			int cp = (int)DCObjectType.switchDlg;
 			Dictionary<string,string> table = new Dictionary<string,string>();
 			table.Add("id","eli");
 			table.Add("message",Localization.Get("switchMsg3"));
 
-			DCObjectProvider.Instance.startupObjectToChild((DCObjectType)cp,table,this);
+			DCObjectProvider.Instance.startupObjectToChild(DCObjectType.switchDlg,table,this);
 		}
 	}
 

@@ -28,10 +28,9 @@ public class RoundInfoControl : DCAnimSimpleObject {
         isNextButtonPress = false;
         GameControl.Instance.userData.OnSpeedLoaderChange += updateSpeedloaderButton;
 
-        DCObjectType cmt = DCObjectType.credit;
         Hashtable ht = new Hashtable();
         ht.Add("pos", creditPointObject.transform.position);
-        UIMenuControl.appendMenu(cmt, ht);
+        UIMenuControl.appendMenu(DCObjectType.credit, ht);
 
         gp = GameControl.Instance.getGunProperty(GameControl.Instance.userData.getGroupedEquipedItem("GN"));
         GameControl.Instance.gameData.AdditionalSpeedloadNum = gp.additionalSpeedloader;
@@ -47,13 +46,13 @@ public class RoundInfoControl : DCAnimSimpleObject {
         if (isNextButtonPress) return;
         isNextButtonPress = true;
         DCObject loading = DCObjectProvider.Instance.getObject(DCObjectType.loading);
-        loading.OnActionImpact += nextNext;
+        loading.OnActionImpact += nextStep;
         DCObjectProvider.Instance.startupObject(DCObjectType.loading);
     }
 
-    public void nextNext() {
+    public void nextStep() {
         DCObject loading = DCObjectProvider.Instance.getObject(DCObjectType.loading);
-        loading.OnActionImpact -= nextNext;
+        loading.OnActionImpact -= nextStep;
         DCObjectProvider.Instance.quitObject(DCObjectType.loading);
         GameControl.Instance.nextStep(DCGameStep.stageStartMsg);
         quit();
@@ -159,15 +158,15 @@ public class RoundInfoControl : DCAnimSimpleObject {
         int sn = GameControl.Instance.userData.getCheckpointData(GameControl.Instance.tournamentType).RoundsNum;
         DCObject.tabSelect(roundContents, sn);
 
-        DCObject go = DCObjectProvider.Instance.getObject(DCObjectType.roundGrass_frag);
-        Transform t = go.transform;
+        DCObject fragment = DCObjectProvider.Instance.getObject(DCObjectType.roundGrass_frag);
+        Transform t = fragment.transform;
         t.parent = roundBoxObject[sn].transform;
         t.localScale = Vector3.one;
         t.localPosition = Vector3.zero;
         t.localRotation = Quaternion.identity;
         t.parent = roundBoxObject[sn].transform.parent;
 
-        go.startup();
+        fragment.startup();
     }
 }
 
@@ -213,11 +212,10 @@ public class SeasonResultControl : DCAnimSimpleObject {
                 break;
         }
 
-        DCObjectType cmt = DCObjectType.credit;
         Hashtable ht = new Hashtable();
         ht.Add("pos", creditPointObject.transform.position);
         ht.Add("shopBtn", "no");
-        UIMenuControl.appendMenu(cmt, ht);
+        UIMenuControl.appendMenu(DCObjectType.credit, ht);
 
         timer = 0;
         dTime = startTime;

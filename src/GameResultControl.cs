@@ -117,13 +117,12 @@ public class GameResultControl : DCAnimSimpleObject
 		// display runs first because the credit overlay must show the coins the prize has just
 		// added.
 		display();
-		int cp = (int)DCObjectType.credit;
 		System.Collections.Hashtable table = new System.Collections.Hashtable();
 		table.Add("pos",creditPos.transform.position);
 		table.Add("bucks","no");
 		table.Add("shopBtn","no");
 
-		UIMenuControl.appendMenu((DCObjectType)cp,table);
+		UIMenuControl.appendMenu(DCObjectType.credit,table);
 		base.startup ();
 
 		// Saves a second time, also for eliminated players whose result display does not save.
@@ -178,12 +177,12 @@ public class GameResultControl : DCAnimSimpleObject
 
 		// A rank at or above the clear line for this round passes; a larger number means
 		// elimination.
-		bool isResult = rank <= rd.roundClearLine[
+		bool isPassed = rank <= rd.roundClearLine[
 			cp.RoundsNum] ? true : false;
 
 		// The ordered list must hold at least roundParticipant entries for the current round,
 		// because the paging loops index it up to that count.
-		rankList = GameControl.Instance.oppDataOrder(od,isResult);
+		rankList = GameControl.Instance.oppDataOrder(od,isPassed);
 
 		recordPage = getRankPageOfScore(score);
 		playerPage = recordPage;
@@ -270,9 +269,9 @@ public class GameResultControl : DCAnimSimpleObject
 		int participants = GameControl.Instance.rewardData.
 			roundParticipant[GameControl.Instance.getCheckPointData().RoundsNum];
 
-		// If no entry has the player's score, maxPage stays at the participant count and points
+		// If no entry has the player's score, scoreIndex stays at the participant count and points
 		// past the last page.
-		int maxPage = participants;
+		int scoreIndex = participants;
 
 		for(int i = 0; i < participants; i++)
 		{
@@ -280,12 +279,12 @@ public class GameResultControl : DCAnimSimpleObject
 			// page higher in the list.
 			if(score == rankList[i].score)
 			{
-				maxPage = i;
+				scoreIndex = i;
 				break;
 			}
 		}
 		// Ten entries per page, e.g. index 23 is on page 2.
-		return (int)(maxPage / 10f);
+		return (int)(scoreIndex / 10f);
 	}
 
 	/// <summary>
@@ -351,7 +350,7 @@ public class GameResultControl : DCAnimSimpleObject
 					playerRecordSprite.transform.position =
 						Vector3.Lerp(pRecordTop.transform.position,
 						             pRecordBottom.transform.position,
-						             (float)(i-startOffset)/9f);
+						             (i-startOffset)/9f);
 
 				}
 
@@ -450,12 +449,11 @@ public class GameResultControl : DCAnimSimpleObject
 	/// </summary>
 	public void buttonAct_exit()
 	{
-		int cp = (int)DCObjectType.switchDlg;
 		Dictionary<string,string> table = new Dictionary<string,string>();
 		table.Add("id","exit");
 		table.Add("message",Localization.Get("switchMsg5"));
 		
-		DCObjectProvider.Instance.startupObjectToChild((DCObjectType)cp,table,this);
+		DCObjectProvider.Instance.startupObjectToChild(DCObjectType.switchDlg,table,this);
 	}
 	
 	/// <summary>

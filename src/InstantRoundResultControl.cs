@@ -71,10 +71,10 @@ public class InstantRoundResultControl : DCAnimSimpleObject {
 		tabEnable = true;
 	}
 
-	public void stepRank(int num)
+	public void stepRank(int rankNum)
 	{
 		this.rankLabel.text = string.Format("[ffee55]{0}[-]/{1}",
-		                                    DCUtility.getNumberSeqString(num, true),
+		                                    DCUtility.getNumberSeqString(rankNum, true),
 		                                    rd.roundParticipant[cpd.RoundsNum]);
 	}
 	

@@ -70,8 +70,8 @@ public class PracticeResultControl : DCAnimSimpleObject
 	/// </summary>
 	public void buttonAct_exitGame()
 	{
-		DCObject instObj = DCObjectProvider.Instance.getObject(DCObjectType.loading);
-		instObj.OnActionImpact += nextPrev;
+		DCObject loading = DCObjectProvider.Instance.getObject(DCObjectType.loading);
+		loading.OnActionImpact += nextPrev;
 		DCObjectProvider.Instance.startupObject(DCObjectType.loading);
 	}
 	
@@ -80,8 +80,8 @@ public class PracticeResultControl : DCAnimSimpleObject
 	/// </summary>
 	public void nextPrev()
 	{
-		DCObject instObj = DCObjectProvider.Instance.getObject(DCObjectType.loading);
-		instObj.OnActionImpact -= nextPrev;
+		DCObject loading = DCObjectProvider.Instance.getObject(DCObjectType.loading);
+		loading.OnActionImpact -= nextPrev;
 		DCObjectProvider.Instance.quitObject(DCObjectType.loading);
 
 		GameControl.Instance.nextStep(DCGameStep.selectTournament);

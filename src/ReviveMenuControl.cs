@@ -21,10 +21,9 @@ public class ReviveMenuControl : DCAnimSimpleObject {
 		this.tournamentID = (int)arg;
 		this.updateData();
 
-		int menuID = (int)DCObjectType.credit;
 		Hashtable param = new Hashtable();
 		param.Add("pos", this.pointCredit.transform.position);
-		UIMenuControl.appendMenu((DCObjectType)menuID, param);
+		UIMenuControl.appendMenu(DCObjectType.credit, param);
 
 		base.startup (arg);
 	}

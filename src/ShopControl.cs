@@ -58,10 +58,9 @@ public class ShopControl : DCAnimSimpleObject {
 		AppControl.Instance.stateFlag = "shop";
 		base.startup();
  		
-		DCObjectType objType = DCObjectType.credit;
 		Hashtable hashtable = new Hashtable();
 		hashtable.Add("pos", creditPos.transform.position);
-		UIMenuControl.appendMenu(objType, hashtable);
+		UIMenuControl.appendMenu(DCObjectType.credit, hashtable);
 		updateItemTable();
 		
 		// The tournament panel is shifted only while a sale is on, matching the shift back in
@@ -89,10 +88,9 @@ public class ShopControl : DCAnimSimpleObject {
 		AppControl.Instance.stateFlag = "shop";
 		base.startupForced();
  		
-		DCObjectType objType = DCObjectType.credit;
 		Hashtable hashtable = new Hashtable();
 		hashtable.Add("pos", creditPos.transform.position);
-		UIMenuControl.appendMenu(objType, hashtable);
+		UIMenuControl.appendMenu(DCObjectType.credit, hashtable);
 		updateItemTable();
 	}
 	
@@ -120,8 +118,8 @@ public class ShopControl : DCAnimSimpleObject {
 	/// </summary>
 	public void selectGunItem(string id) {
 		int i = 0;
-		foreach (string equalId in gunItemTable) {
-			if (equalId == id) {
+		foreach (string gunId in gunItemTable) {
+			if (gunId == id) {
 				showWindowGun = i;
 				break;
 			}

@@ -17,11 +17,10 @@ public class TitleMenuControl : DCAnimSimpleObject
 	{
 		base.startup ();
 		
-		int MenuID = (int)DCObjectType.credit;
 		Hashtable initArgs = new Hashtable();
 		initArgs.Add("pos", creditPos.transform.position);
 		// Opens the credit menu at creditPos. buttonAct_gameStat closes it again.
-		UIMenuControl.appendMenu((DCObjectType)MenuID, initArgs);
+		UIMenuControl.appendMenu(DCObjectType.credit, initArgs);
 
 		gunUpdate();
 
@@ -64,9 +63,9 @@ public class TitleMenuControl : DCAnimSimpleObject
 	{
 		Debug.Log("loadScoresSucceededEvent");
 		// The rank is found by userID. If the player is not in the loaded scores, "-" is shown.
-		var first = scores.Find(GPGS => GPGS.playerId == GameControl.Instance.userID);
-		if(first == null) rankLabel.text = string.Format("Rookie tournament : [ffdd55]#{0}[-]", "-");
-		else rankLabel.text = string.Format("Rookie tournament : [ffdd55]#{0}[-]", first.rank);
+		var myScore = scores.Find(score => score.playerId == GameControl.Instance.userID);
+		if(myScore == null) rankLabel.text = string.Format("Rookie tournament : [ffdd55]#{0}[-]", "-");
+		else rankLabel.text = string.Format("Rookie tournament : [ffdd55]#{0}[-]", myScore.rank);
 	}
 	
 	public void nextStep()

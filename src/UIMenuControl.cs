@@ -115,23 +115,19 @@ public class UIMenuControl : DCAnimSimpleObject
 
 	public UIRoot GetUIRoot(GameObject tTarget)
 	{
-		UIRoot result;
 		// Walks up the parent chain and returns the nearest ancestor that has a UIRoot. The
 		// starting object itself is not checked, and the result is null at the scene root.
 		if (tTarget.transform.parent != null)
 		{
 			if (tTarget.transform.parent.gameObject.GetComponent<UIRoot>())
 			{
-				result = tTarget.transform.parent.gameObject.GetComponent<UIRoot>();
-				return result;
+				return tTarget.transform.parent.gameObject.GetComponent<UIRoot>();
 			}
-			result = this.GetUIRoot(tTarget.transform.parent.gameObject);
-			return result;
+			return this.GetUIRoot(tTarget.transform.parent.gameObject);
 		}
 		else
 		{
-			result = null;
+			return null;
 		}
-		return result;
 	}
 }
