@@ -143,12 +143,12 @@ public class AimSystem : DCObject
         tipLabel.transform.parent.gameObject.animation.Play("ui-mainUI-tip-pop");
         // Tilt Y is clamped to ±0.7 and stored as the neutral pose. Aiming then measures tilt from
         // this pose, not from level.
-        float zv = Input.acceleration.y;
-        if (zv > 0.7f)
-            zv = 0.7f;
-        if (zv < -0.7f)
-            zv = -0.7f;
-        defaultAccPos = new Vector3(0, zv, -1);
+        float tiltY = Input.acceleration.y;
+        if (tiltY > 0.7f)
+            tiltY = 0.7f;
+        if (tiltY < -0.7f)
+            tiltY = -0.7f;
+        defaultAccPos = new Vector3(0, tiltY, -1);
 
         // Only GN01 to GN06 pick a gun. Any other id leaves gunObj as set in the inspector.
         switch (userData.getGroupedEquipedItem("GN"))

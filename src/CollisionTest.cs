@@ -6,9 +6,9 @@ public class CollisionTest : MonoBehaviour
 
 	private void OnCollisionEnter(Collision collision)
 	{
-		global::UnityEngine.Debug.Log("collision : " + collision.gameObject.name);
+		Debug.Log("collision : " + collision.gameObject.name);
 		// This assumes the collision has at least one contact point.
 		this.hitPoint.position = collision.contacts[0].point;
-		global::UnityEngine.Debug.Log("ang : " + Vector3.Angle(Vector3.forward, collision.contacts[0].normal));
+		Debug.Log("ang : " + Vector3.Angle(Vector3.forward, collision.contacts[0].normal));
 	}
 }

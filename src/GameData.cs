@@ -307,9 +307,7 @@ public class GameData {
 	/// stay within 0..30 for the mask to be meaningful.
 	/// </summary>
 	public bool getBoostValue(int boostNum) {
-		int flag = 1;
-		
-		int rsl = DCUtility.decryptInt(boostFlag) & (flag << boostNum);
+		int rsl = DCUtility.decryptInt(boostFlag) & (1 << boostNum);
 		return rsl > 0 ? true : false;
 	}
 	public void setBoostValue(int boostNum, bool isEnable) {

@@ -41,13 +41,13 @@ public class OppData {
 		// Late seasons scale with the curves only outside tournament types 1 and 2; otherwise the
 		// stats interpolate over seasons 1–4.
 		if (pSeasonNumber > 3 && GameControl.Instance.tournamentType != 1 && GameControl.Instance.tournamentType != 2) {
-			bullsEyeChance = Mathf.Lerp(0.62f, 0.75f, GameControl.Instance.oppLevelRoundCurve.Evaluate((float)pRoundNumber));
-			missChance = Mathf.Lerp(0.25f, 0.07f, GameControl.Instance.oppLevelingCurve.Evaluate((float)pSeasonNumber));
-			continuousBreakChance = Mathf.Lerp(0.5f, 0.6f, GameControl.Instance.oppLevelRoundCurve.Evaluate((float)pRoundNumber));
-			fireInetval = Mathf.Lerp(1.6f, 1.1f, GameControl.Instance.oppLevelingCurve.Evaluate((float)pSeasonNumber));
+			bullsEyeChance = Mathf.Lerp(0.62f, 0.75f, GameControl.Instance.oppLevelRoundCurve.Evaluate(pRoundNumber));
+			missChance = Mathf.Lerp(0.25f, 0.07f, GameControl.Instance.oppLevelingCurve.Evaluate(pSeasonNumber));
+			continuousBreakChance = Mathf.Lerp(0.5f, 0.6f, GameControl.Instance.oppLevelRoundCurve.Evaluate(pRoundNumber));
+			fireInetval = Mathf.Lerp(1.6f, 1.1f, GameControl.Instance.oppLevelingCurve.Evaluate(pSeasonNumber));
 			// Each tournament type step shortens the fire interval by 0.07 seconds.
 			fireInetval -= GameControl.Instance.tournamentType * 0.07f;
-			fireInvervalVariant = Mathf.Lerp(0.2f, 0.4f, GameControl.Instance.oppLevelingCurve.Evaluate((float)pSeasonNumber));
+			fireInvervalVariant = Mathf.Lerp(0.2f, 0.4f, GameControl.Instance.oppLevelingCurve.Evaluate(pSeasonNumber));
 		} else {
 			bullsEyeChance = Mathf.Lerp(0.3f, 0.62f, (float)(pSeasonNumber-1)/3);
 			missChance = Mathf.Lerp(0.3f, 0.25f, (float)(pSeasonNumber-1)/3);
@@ -60,12 +60,12 @@ public class OppData {
 
 	private void hightLeveling(int pSeasonNumber, int pRoundNumber) {
 		if (pSeasonNumber > 3 && GameControl.Instance.tournamentType != 1 && GameControl.Instance.tournamentType != 2) {
-			bullsEyeChance = Mathf.Lerp(0.63f, 0.77f, GameControl.Instance.oppLevelRoundCurve.Evaluate((float)pRoundNumber));
-			missChance = Mathf.Lerp(0.23f, 0.06f, GameControl.Instance.oppLevelingCurve.Evaluate((float)pSeasonNumber));
-			continuousBreakChance = Mathf.Lerp(0.6f, 0.7f, GameControl.Instance.oppLevelRoundCurve.Evaluate((float)pRoundNumber));
-			fireInetval = Mathf.Lerp(1.4f, 1.0f, GameControl.Instance.oppLevelingCurve.Evaluate((float)pSeasonNumber));
+			bullsEyeChance = Mathf.Lerp(0.63f, 0.77f, GameControl.Instance.oppLevelRoundCurve.Evaluate(pRoundNumber));
+			missChance = Mathf.Lerp(0.23f, 0.06f, GameControl.Instance.oppLevelingCurve.Evaluate(pSeasonNumber));
+			continuousBreakChance = Mathf.Lerp(0.6f, 0.7f, GameControl.Instance.oppLevelRoundCurve.Evaluate(pRoundNumber));
+			fireInetval = Mathf.Lerp(1.4f, 1.0f, GameControl.Instance.oppLevelingCurve.Evaluate(pSeasonNumber));
 			fireInetval -= GameControl.Instance.tournamentType * 0.07f;
-			fireInvervalVariant = Mathf.Lerp(0.2f, 0.5f, GameControl.Instance.oppLevelingCurve.Evaluate((float)pSeasonNumber));
+			fireInvervalVariant = Mathf.Lerp(0.2f, 0.5f, GameControl.Instance.oppLevelingCurve.Evaluate(pSeasonNumber));
 		} else {
 			bullsEyeChance = Mathf.Lerp(0.42f, 0.63f, (float)(pSeasonNumber-1)/3);
 			missChance = Mathf.Lerp(0.3f, 0.23f, (float)(pSeasonNumber-1)/3);

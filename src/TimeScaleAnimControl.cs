@@ -18,13 +18,13 @@ public class TimeScaleAnimControl : DCObject
 
 	private TimeScaleAnimEntity getTimeEntity(string id)
 	{
-		TimeScaleAnimEntity[] array = this.timeScaleAnimEntity;
-		for (int i = 0; i < array.Length; i++)
+		TimeScaleAnimEntity[] entities = this.timeScaleAnimEntity;
+		for (int i = 0; i < entities.Length; i++)
 		{
-			TimeScaleAnimEntity timeScaleAnimEntity = array[i];
-			if (timeScaleAnimEntity.id == id)
+			TimeScaleAnimEntity entity = entities[i];
+			if (entity.id == id)
 			{
-				return timeScaleAnimEntity;
+				return entity;
 			}
 		}
 		return null;
@@ -63,11 +63,11 @@ public class TimeScaleAnimControl : DCObject
 		// This runs in FixedUpdate but advances by deltaTime, which there is the scaled fixed
 		// step.
 		this.timer += Time.deltaTime;
-		float num = this.timeScaleAnimCurve.Evaluate(this.timer);
-		Time.timeScale = num;
+		float scale = this.timeScaleAnimCurve.Evaluate(this.timer);
+		Time.timeScale = scale;
 		// The fixed step is scaled with timeScale so physics keeps the same number of steps per
 		// game frame.
-		Time.fixedDeltaTime = this.originalFixedDeltaTime * num;
+		Time.fixedDeltaTime = this.originalFixedDeltaTime * scale;
 		if (this.timer > this.duration)
 		{
 			this.quit();

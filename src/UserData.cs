@@ -558,8 +558,8 @@ public class UserData
     {
         // The index must be within checkPoint. Out of range throws and does not return null; null
         // is returned only for a stored null slot.
-        if (checkPoint[(int)pTournament] != null)
-            return checkPoint[(int)pTournament];
+        if (checkPoint[pTournament] != null)
+            return checkPoint[pTournament];
         Debug.Log("CheckPoint_" + pTournament + " not found!");
         return null;
     }
